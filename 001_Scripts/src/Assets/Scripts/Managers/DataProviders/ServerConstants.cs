@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Managers.DataProviders
+{
+    class ServerConstants
+    {
+
+    }
+}

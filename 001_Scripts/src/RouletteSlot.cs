@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class RouletteSlot : MonoBehaviour
+{
+    public Text quantityText;
+    public Image itemIcon;
+    public Image background;
+
+    RouletteItemConfig rewardItem;
+
+    public void Init(Color backgroundColor, float angle, float fillAmount, RouletteItemProperty ric)
+    {
+        background.color = backgroundColor;
+        background.transform.localRotation = Quaternion.Euler(0, 0, angle);
+        background.fillAmount = fillAmount;
+
+        BowlingData.ItemData itc = Singleton<UserDataManager>.Instance.config.itemsData.GetItemData(ric.itemID);
+
+        string text = string.Empty;
+
+        // Puts each digit of the amount on its own line, so an amount of 25 becomes "2\n5\n" and
+        // reads top to bottom.
+        foreach (char c in ric.amount.ToString())
+        {
+            text += c + "\n";
+        }
+
+        quantityText.text = text;
+    }
+}

@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+namespace Belvinia.Entities
+{
+    /// <summary>
+    /// this class is based on the progress of a user when achieving an achievement.
+    /// </summary>
+	[Serializable]
+	public class AchievementProgress : RelationElement
+	{
+		/// <summary>
+		/// Properties.
+		/// </summary>
+		private PropertyCollection propertiesInstance;
+
+		public AchievementProgress() : base()
+		{
+
+		}
+
+		/// <summary>
+		/// Builds a record whose properties and progress are both present, so Progress can be used
+		/// at once without null checks.
+		/// </summary>
+		public static AchievementProgress CreateEmpty()
+		{
+			return new AchievementProgress()
+			{
+				properties = new PropertyCollection() {
+					progress = new ProgressCollection()
+				}
+			};
+		}
+
+        [JsonIgnore]
+		public override string TypeInFilter
+		{
+			get
+			{
+				return "Achievement.Progress";
+			}
+		}
+
+		public PropertyCollection properties
+		{
+			get
+			{
+				if (this.propertiesInstance == null)
+				{
+					Dictionary<string, object> dict = this.getAsDict("properties");
+					if (dict == null)
+					{
+						return null;
+					}
+
+					this.propertiesInstance = new PropertyCollection();
+					this.propertiesInstance.Data = dict;
+				}
+				return this.propertiesInstance;
+			}
+			set
+			{
+				this.propertiesInstance = value;
+				if (value == null)
+				{
+					this.setValue("properties", null);
+				}
+				else
+				{
+					this.setValue("properties", value.Data);
+				}
+			}
+		}
+
+        /// <summary>
+        /// Shortcut to properties.progress; the setter creates an empty PropertyCollection first
+        /// when none exists, so setting progress never fails on a missing properties entry.
+        /// </summary>
+        [JsonIgnore]
+		public ProgressCollection Progress
+		{
+			get
+			{
+				return this.properties != null ? this.properties.progress : null;
+			}
+			set
+			{
+				if (this.properties == null)
+				{
+					this.properties = new PropertyCollection();
+				}
+				this.properties.progress = value;
+			}
+		}
+
+        /// <summary>
+        /// Calls properties.ToDictionary directly, so properties must not be null here; CreateEmpty
+        /// gives a record that meets this.
+        /// </summary>
+        public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
+        {
+			var res = base.ToDictionary(skipNulls);
+			AddValueToDictionary("properties", properties.ToDictionary(skipNulls), skipNulls, ref res);
+
+			return res;
+        }
+
+		[Serializable]
+		public class PropertyCollection: DictionaryBasedEntity
+		{
+			/// <summary>
+			/// Progress.
+			/// </summary>
+			private ProgressCollection progressInstance;
+
+
+			public PropertyCollection() : base()
+			{
+
+			}
+
+			/// <summary>
+			/// Each progress value is converted to UInt32 one by one and cached. A value that
+			/// cannot be cast is logged and skipped, so it is missing from the result rather than
+			/// failing the whole read.
+			/// </summary>
+			public ProgressCollection progress
+			{
+				get
+				{
+					if (this.progressInstance == null)
+					{
+						Dictionary<string, object> dict = this.getAsDict("progress");
+						if (dict == null)
+						{
+							return null;
+						}
+						this.progressInstance = new ProgressCollection();
+						// convert manually
+						foreach (KeyValuePair<string, object> pair in dict)
+						{
+							try
+							{
+								// Convert.ToUInt32 accepts numbers held as long, double or string,
+								// e.g. 5L or "5" both give 5.
+								UInt32 prog = Convert.ToUInt32(pair.Value);
+								this.progressInstance[pair.Key] = prog;
+							}
+							catch (InvalidCastException)
+							{
+								Log.Debug(String.Format("Could not convert object {0} to uint.", pair.Value.ToString()));
+
+							}
+						}
+					}
+
+					return this.progressInstance;
+				}
+				set
+				{
+					this.progressInstance = value;
+					this.setValue("progress", value);
+				}
+			}
+
+            public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
+            {
+				var res = base.ToDictionary(skipNulls);
+				AddValueToDictionary("progress", progress, skipNulls, ref res);
+
+				return res;
+            }
+        }
+
+		public class ProgressCollection: Dictionary<string, UInt32>
+		{
+			public ProgressCollection() : base()
+			{
+				
+			}
+		}
+	}
+}
