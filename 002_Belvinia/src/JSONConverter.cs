@@ -85,7 +85,7 @@ namespace Belvinia
         }
         
 		/// <summary>
-		/// An empty sequence returns "[" because there is no trailing comma to replace.
+		/// An empty sequence returns "[]": it has no trailing comma to replace, so it is closed here.
 		/// </summary>
 		public static string ToJSONFromEntities<TEntity>(IEnumerable<TEntity> obj) where TEntity : DictionaryBasedEntity
 		{
@@ -96,6 +96,7 @@ namespace Belvinia
 				builder.Append(entity.ToJSONSkipNulls());
 				builder.Append(",");
 			}
+			if (builder.Length == 1) builder.Append("]");
 			// The final comma becomes the closing bracket.
 			builder.Replace(",", "]", builder.Length-1, 1);
 			return builder.ToString();
