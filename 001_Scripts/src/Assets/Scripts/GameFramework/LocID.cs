@@ -1,0 +1,7 @@
+namespace Assets.Scripts.GameFramework
+{
+	public enum LocID
+	{
+		GUEST
+	}
+}
