@@ -1,0 +1,70 @@
+// Stand-in for the Unity engine (host program): Time, Input, Random, Application.isEditor and the
+// inspector attributes.
+using System;
+
+namespace UnityEngine
+{
+	public class Time
+	{
+		internal static double now;
+
+		public static float time
+		{
+			get { return (float)now; }
+		}
+
+		public static float deltaTime { get; internal set; }
+
+		// The host runs one physics step per frame, so this is the frame's deltaTime.
+		public static float fixedDeltaTime { get; internal set; } = 1f / 60f;
+	}
+
+	public class Input
+	{
+		// Device tilt; the host (a test or the example) sets it.
+		public static Vector3 acceleration { get; set; }
+	}
+
+	public sealed class Random
+	{
+		static readonly System.Random random = new System.Random();
+
+		// max is exclusive.
+		public static int Range(int min, int max)
+		{
+			return max <= min ? min : random.Next(min, max);
+		}
+
+		public static float Range(float min, float max)
+		{
+			return min + (max - min) * (float)random.NextDouble();
+		}
+	}
+
+	public partial class Application
+	{
+		// The stand-in runs as a device build.
+		public static bool isEditor
+		{
+			get { return false; }
+		}
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public class HeaderAttribute : Attribute
+	{
+		public HeaderAttribute(string header)
+		{
+		}
+	}
+}
