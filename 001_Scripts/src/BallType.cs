@@ -1,0 +1,9 @@
+public enum BallType
+{
+	Normal,
+	Slim,
+	Disco,
+	Ice,
+	Glass,
+	Thunder
+}

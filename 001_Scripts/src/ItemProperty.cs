@@ -1,0 +1,9 @@
+/// <summary>
+/// Display properties of a shop item, read from the items config.
+/// </summary>
+public class ItemProperty
+{
+	public string image;
+	public string displayName;
+	public string shopType;
+}

@@ -1,0 +1,5 @@
+public enum ItemType
+{
+	Ball,
+	PowerUp
+}

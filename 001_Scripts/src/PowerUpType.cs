@@ -1,0 +1,6 @@
+public enum PowerUpType
+{
+	Speed,
+	Spin,
+	Power
+}
