@@ -7,7 +7,7 @@ using Belvinia.WebGL;
 #endif
 using Belvinia.Managers;
 using Belvinia.Entities;
-using Belvinia.Entities.Inventory;
+using static Belvinia.Entities.Inventory;
 using UnityEngine;
 using Item = Belvinia.Entities.Item;
 

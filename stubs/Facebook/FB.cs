@@ -72,14 +72,18 @@ namespace Facebook.Unity
 		}
 
 		// The Graph API: "me" or "<id>" gives the user's id, name and gender, "<id>/friends" its
-		// friends who use the app.
+		// friends who use the app, and "<id>/picture" (public, as on Facebook) its picture's url.
 		public static void API(string query, FacebookDelegate<IResult> callback)
 		{
 			Ready();
 			string[] path = query.Split('?')[0].Trim('/').Split('/');
 			TestUsers.User user = TestUsers.Find(path[0] == "me" && IsLoggedIn ? AccessToken.CurrentAccessToken.UserId : path[0]);
 			Result result = new Result();
-			if (!IsLoggedIn)
+			if (user != null && path.Length == 2 && path[1] == "picture")
+			{
+				result.ResultDictionary["data"] = new Dictionary<string, object> { { "url", "https://graph.facebook.com/" + user.id + "/picture" } };
+			}
+			else if (!IsLoggedIn)
 			{
 				result.Error = "An active access token must be used to query information about the user.";
 			}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class GetUniqueId
+{
+	public static string GetDeviceUniqueId()
+	{
+		return SystemInfo.deviceUniqueIdentifier;
+	}
+}

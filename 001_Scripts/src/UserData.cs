@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The player's profile data.
+/// </summary>
+public class UserData : BelviniaData
+{
+	public bool newProfile;
+	public bool isMale;
+	public Sprite picture;
+	public string facebookId;
+	public List<string> facebookFriends = new List<string>();
+	public List<string> invitedFriends = new List<string>();
+	public List<string> friendsLoginReward = new List<string>();
+	public Dictionary<string, LadderData> ladders = new Dictionary<string, LadderData>();
+	public string freeChipsResetTime;
+}
