@@ -15,4 +15,5 @@ public class UserData : BelviniaData
 	public List<string> friendsLoginReward = new List<string>();
 	public Dictionary<string, LadderData> ladders = new Dictionary<string, LadderData>();
 	public string freeChipsResetTime;
+	public BowlingData.ItemData currentBowl;
 }
