@@ -183,6 +183,7 @@ public class BelviniaWithFacebookManager : Singleton<BelviniaWithFacebookManager
 					Debug.Log(message.body);
 				}
 			}
+			callback();
 		}, error);
 	}
 
