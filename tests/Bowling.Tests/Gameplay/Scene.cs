@@ -9,6 +9,7 @@ static class Scene
 	{
 		Host.Reset();
 		Belvinia.Services.Backend.Reset();
+		Facebook.Unity.TestUsers.Reset();
 		PhotonNetwork.offlineMode = offline;
 		PhotonManager.Instance.CurrentMap = new MapData { laneId = "BowlingAlley", framesCount = 10 };
 		GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();

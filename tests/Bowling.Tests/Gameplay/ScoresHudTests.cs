@@ -96,6 +96,10 @@ public class ScoresHudTests
 		Assert.Equal("1,2,3,4,5", Texts(hud, "frameNumbersParent"));
 		Assert.Equal(("Total: 24", "Total: 0"), (Get<Text>(hud, "myTotalScore").text, Get<Text>(hud, "opponentTotalScore").text));
 		Assert.False(Get<Transform>(hud, "opponentFrames").parent.gameObject.activeSelf);
+		// The device's player, signed in by UserDataManager.
+		string name = UserDataManager.Instance.userData.name;
+		Assert.False(string.IsNullOrEmpty(name));
+		Assert.Equal(name, Get<PlayerInfoUI>(hud, "framePlayerInfoUI").playerName.text);
 
 		ScoreIndicator indicator = new GameObject("Indicator").AddComponent<ScoreIndicator>();
 		indicator.text = Scene.Text(indicator.transform);
