@@ -104,9 +104,16 @@ public static class BelviniaSerializer
 			IDictionary dictionary = (IDictionary)Activator.CreateInstance(target);
 			foreach (KeyValuePair<string, object> entry in (Dictionary<string, object>)value)
 			{
-				dictionary[entry.Key] = ToField(entry.Value, target.GetGenericArguments()[1]);
+				dictionary[entry.Key] = ToField(entry.Value, target.GetInterface("IDictionary`2").GetGenericArguments()[1]);
 			}
 			return dictionary;
+		}
+		if (target.IsArray)
+		{
+			IList elements = (IList)ToField(value, typeof(List<>).MakeGenericType(target.GetElementType()));
+			Array array = Array.CreateInstance(target.GetElementType(), elements.Count);
+			elements.CopyTo(array, 0);
+			return array;
 		}
 		if (typeof(IList).IsAssignableFrom(target))
 		{

@@ -44,4 +44,7 @@ public static class GlobalConst
 
 	// Compared with lowercased player names.
 	public static string sGuestName = "guest";
+
+	// Scene of the slots minigame, where special items are won.
+	public static string sSlots = "Slots";
 }

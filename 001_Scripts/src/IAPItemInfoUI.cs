@@ -1,4 +1,4 @@
-using Belvinia.Entities.Inventory;
+using static Belvinia.Entities.Inventory;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -187,10 +187,14 @@ public class IAPStoreScreen : MonoBehaviour
 
 	private void PurchaseFinished(string productId, string errorMessage)
 	{
-		// A null errorMessage leaves the loading popup open.
+		// A null errorMessage grants the entry whose product finished; its grant closes the loading popup.
 		if (errorMessage != null)
 		{
 			PopupManager.Instance.HideLoadingPopup();
+		}
+		else
+		{
+			iapList.Find(iap => iap.iapItem.Identifier == productId).AddItemToInventory();
 		}
 	}
 

@@ -63,7 +63,8 @@ public class ShopItemInfoUI : MonoBehaviour
 
 	public void AddPriceItem(Price price)
 	{
-		PriceItemUI component = pricePrefab.GetComponent<PriceItemUI>();
+		PriceItemUI component = UnityEngine.Object.Instantiate<GameObject>(pricePrefab).GetComponent<PriceItemUI>();
+		component.transform.SetParent(priceContainer.transform);
 
 		component.InitData(item, price, shopScreen);
 	}

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using Belvinia.Entities;
-using Belvinia.Entities.Inventory;
+using static Belvinia.Entities.Inventory;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -165,7 +165,7 @@ public class ShopItemPackageInfoUI : MonoBehaviour
 		for (int index = 0; index < itemPackage.addedValues.Count; index++)
 		{
 			AddedValue meta = itemPackage.addedValues[index];
-			(itemsCollection as Dictionary<string, uint>).Add(meta.item_label, meta.quantity);
+			(itemsCollection as Dictionary<string, uint>).Add(meta.item_label, (uint)(meta.quantity * itemPackage.discountMultiplier));
 		}
 
 		Singleton<UserDataManager>.Instance.inventory.AddItem(itemsCollection, GlobalConst.sShopSceneName,

@@ -16,4 +16,18 @@ public class UserData : BelviniaData
 	public Dictionary<string, LadderData> ladders = new Dictionary<string, LadderData>();
 	public string freeChipsResetTime;
 	public BowlingData.ItemData currentBowl;
+
+	// Amounts bought with real money, by currency.
+	public int SCPurchased;
+	public int HCPurchased;
+	public int minigamesPurchased;
+	public int level = 1;
+	public string currentBowlId;
+
+	public LevelData GetLevel()
+	{
+		LevelData levelData = new LevelData();
+		levelData.level = level;
+		return levelData;
+	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -12,8 +13,13 @@ public class UserDataManager : Singleton<UserDataManager>
 
 	private void Awake()
 	{
+		config = new GameConfig();
+		config.itemsData = LoadConfig<ItemsDataConfig>("items");
+		config.iaps = LoadConfig<IAPConfig>("iaps");
+		config.constants = LoadConfig<ConstantsConfig>("constants");
 		BelviniaWithFacebookManager.Instance.Login(() =>
 		{
+			Singleton<DataProviders>.Instance.belvinia.GetInventory(items => inventory.items = new Dictionary<string, uint>(items), Debug.LogError);
 			BelviniaWithFacebookManager.Instance.GetProfile(data =>
 			{
 				userData = data;
@@ -43,5 +49,30 @@ public class UserDataManager : Singleton<UserDataManager>
 				callback();
 			}
 		}, Debug.LogError);
+	}
+
+	public GameConfig config;
+	public BowlingInventoryData inventory = new BowlingInventoryData();
+
+	private static T LoadConfig<T>(string name) where T : new()
+	{
+		T loaded = new T();
+		BelviniaSerializer.FromDictionary(loaded, (Dictionary<string, object>)Belvinia.JSONConverter.ToObject(Resources.Load<TextAsset>("Configs/" + name).text));
+		return loaded;
+	}
+
+	public void IncreaseSCPurchased(int amount)
+	{
+		userData.SCPurchased += amount;
+	}
+
+	public void IncreaseHCPurchased(int amount)
+	{
+		userData.HCPurchased += amount;
+	}
+
+	public void IncreaseMinigamesPurchased(int amount)
+	{
+		userData.minigamesPurchased += amount;
 	}
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine (host program): Time, Input, Random, Application.isEditor and the
-// inspector attributes.
+// Stand-in for the Unity engine (host program): Time, Input (tilt and the key pressed), KeyCode,
+// Random, Application.isEditor and the inspector attributes.
 using System;
 
 namespace UnityEngine
@@ -23,6 +23,19 @@ namespace UnityEngine
 	{
 		// Device tilt; the host (a test or the example) sets it.
 		public static Vector3 acceleration { get; set; }
+
+		// The key the host (a test or the example) presses; Host.RunFrame releases it after the frame.
+		public static KeyCode? pressedKey { get; set; }
+
+		public static bool GetKeyDown(KeyCode key)
+		{
+			return pressedKey == key;
+		}
+	}
+
+	public enum KeyCode
+	{
+		Escape = 27
 	}
 
 	public sealed class Random

@@ -42,6 +42,7 @@ namespace UnityEngine
 			RunInvocations();
 			DG.Tweening.DOTween.Step(deltaTime);
 			Call("LateUpdate");
+			Input.pressedKey = null;
 			Time.now += deltaTime;
 		}
 
@@ -92,6 +93,7 @@ namespace UnityEngine
 			frame = 0;
 			SceneManagement.SceneManager.Reset();
 			Input.acceleration = Vector3.zero;
+			Input.pressedKey = null;
 		}
 
 		static List<T> Live<T>()

@@ -1,0 +1,7 @@
+/// <summary>
+/// The player's level (UserData.GetLevel).
+/// </summary>
+public class LevelData
+{
+	public int level;
+}
