@@ -6,4 +6,6 @@ public class GameConfig
 	public ItemsDataConfig itemsData;
 	public IAPConfig iaps;
 	public ConstantsConfig constants;
+	public HintsConfig hintsConfig;
+	public LadderConfig ladderConfig;
 }

@@ -66,8 +66,8 @@ public class InviteFriendItemUI : MonoBehaviour
 			{
 				Debug.Log("Request sent");
 				RewardCenterScreen.Instance.GetReward();
-				// Invited friends are recorded by display name, not by id.
-				Singleton<UserDataManager>.Instance.userData.invitedFriends.Add(this.friendName.text);
+				// Invited friends are recorded by Facebook id, as OnFacebookConnected looks them up.
+				Singleton<UserDataManager>.Instance.userData.invitedFriends.Add(this.id);
 				Dictionary<string, string> properties = new Dictionary<string, string>
 				{
 					{

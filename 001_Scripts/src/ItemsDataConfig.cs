@@ -6,4 +6,9 @@ using System.Collections.Generic;
 public class ItemsDataConfig
 {
 	public List<BowlingData.ItemData> items;
+
+	public BowlingData.ItemData GetItemData(string itemId)
+	{
+		return items.Find(item => item.id == itemId);
+	}
 }

@@ -50,9 +50,8 @@ public class SaveStreakInfoUI : MonoBehaviour
 
 	public void OnPaidFreshStartButton()
 	{
-		// Needs strictly more hard currency than BM_FreshStart. A balance equal to the cost gets
-		// the not-enough-currency popup.
-		if (Singleton<UserDataManager>.Instance.inventory.hardCurrency > Singleton<UserDataManager>.Instance.config.constants.BM_FreshStart)
+		// Needs at least BM_FreshStart hard currency, as CanBuyItem does.
+		if (Singleton<UserDataManager>.Instance.inventory.hardCurrency >= Singleton<UserDataManager>.Instance.config.constants.BM_FreshStart)
 		{
 			PopupManager.Instance.ShowLoadingPopup(false, string.Empty);
 

@@ -24,6 +24,11 @@ public class UserData : BelviniaData
 	public int level = 1;
 	public string currentBowlId;
 
+	public int crowns;
+	public int BMFreeStartCounter;
+	public List<int> BMScores = new List<int>();
+	public List<Quest> assignedQuests = new List<Quest>();
+
 	public LevelData GetLevel()
 	{
 		LevelData levelData = new LevelData();

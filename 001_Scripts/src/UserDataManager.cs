@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +18,8 @@ public class UserDataManager : Singleton<UserDataManager>
 		config.itemsData = LoadConfig<ItemsDataConfig>("items");
 		config.iaps = LoadConfig<IAPConfig>("iaps");
 		config.constants = LoadConfig<ConstantsConfig>("constants");
+		config.hintsConfig = LoadConfig<HintsConfig>("hints");
+		config.ladderConfig = LoadConfig<LadderConfig>("ladders");
 		BelviniaWithFacebookManager.Instance.Login(() =>
 		{
 			Singleton<DataProviders>.Instance.belvinia.GetInventory(items => inventory.items = new Dictionary<string, uint>(items), Debug.LogError);
@@ -74,5 +77,22 @@ public class UserDataManager : Singleton<UserDataManager>
 	public void IncreaseMinigamesPurchased(int amount)
 	{
 		userData.minigamesPurchased += amount;
+	}
+
+	/// <summary>
+	/// The average of the player's Bowling Master scores, 0 before the first.
+	/// </summary>
+	public int GetBowlingMasterAverage()
+	{
+		return userData.BMScores.Count == 0 ? 0 : (int)userData.BMScores.Average();
+	}
+
+	/// <summary>
+	/// Counts a fresh start in Bowling Master and saves it: only the first one is free.
+	/// </summary>
+	public void IncreaseFreeFreshStartCounter()
+	{
+		userData.BMFreeStartCounter++;
+		SaveData(true);
 	}
 }
