@@ -16,4 +16,23 @@ public class UserData : BelviniaData
 	public Dictionary<string, LadderData> ladders = new Dictionary<string, LadderData>();
 	public string freeChipsResetTime;
 	public BowlingData.ItemData currentBowl;
+
+	// Amounts bought with real money, by currency.
+	public int SCPurchased;
+	public int HCPurchased;
+	public int minigamesPurchased;
+	public int level = 1;
+	public string currentBowlId;
+
+	public int crowns;
+	public int BMFreeStartCounter;
+	public List<int> BMScores = new List<int>();
+	public List<Quest> assignedQuests = new List<Quest>();
+
+	public LevelData GetLevel()
+	{
+		LevelData levelData = new LevelData();
+		levelData.level = level;
+		return levelData;
+	}
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -12,8 +14,15 @@ public class UserDataManager : Singleton<UserDataManager>
 
 	private void Awake()
 	{
+		config = new GameConfig();
+		config.itemsData = LoadConfig<ItemsDataConfig>("items");
+		config.iaps = LoadConfig<IAPConfig>("iaps");
+		config.constants = LoadConfig<ConstantsConfig>("constants");
+		config.hintsConfig = LoadConfig<HintsConfig>("hints");
+		config.ladderConfig = LoadConfig<LadderConfig>("ladders");
 		BelviniaWithFacebookManager.Instance.Login(() =>
 		{
+			Singleton<DataProviders>.Instance.belvinia.GetInventory(items => inventory.items = new Dictionary<string, uint>(items), Debug.LogError);
 			BelviniaWithFacebookManager.Instance.GetProfile(data =>
 			{
 				userData = data;
@@ -43,5 +52,47 @@ public class UserDataManager : Singleton<UserDataManager>
 				callback();
 			}
 		}, Debug.LogError);
+	}
+
+	public GameConfig config;
+	public BowlingInventoryData inventory = new BowlingInventoryData();
+
+	private static T LoadConfig<T>(string name) where T : new()
+	{
+		T loaded = new T();
+		BelviniaSerializer.FromDictionary(loaded, (Dictionary<string, object>)Belvinia.JSONConverter.ToObject(Resources.Load<TextAsset>("Configs/" + name).text));
+		return loaded;
+	}
+
+	public void IncreaseSCPurchased(int amount)
+	{
+		userData.SCPurchased += amount;
+	}
+
+	public void IncreaseHCPurchased(int amount)
+	{
+		userData.HCPurchased += amount;
+	}
+
+	public void IncreaseMinigamesPurchased(int amount)
+	{
+		userData.minigamesPurchased += amount;
+	}
+
+	/// <summary>
+	/// The average of the player's Bowling Master scores, 0 before the first.
+	/// </summary>
+	public int GetBowlingMasterAverage()
+	{
+		return userData.BMScores.Count == 0 ? 0 : (int)userData.BMScores.Average();
+	}
+
+	/// <summary>
+	/// Counts a fresh start in Bowling Master and saves it: only the first one is free.
+	/// </summary>
+	public void IncreaseFreeFreshStartCounter()
+	{
+		userData.BMFreeStartCounter++;
+		SaveData(true);
 	}
 }
