@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Belvinia;
+using UnityEngine;
 
 /// <summary>
 /// The maps config (Resources/Configs/maps): one map per arena, in arena order.
@@ -11,5 +12,6 @@ public class MapsConfig
 	public void FromJson(string json)
 	{
 		BelviniaSerializer.FromDictionary(this, (Dictionary<string, object>)JSONConverter.ToObject(json));
+		Debug.Log("Maps loaded: " + maps.Count);
 	}
 }

@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -7,7 +8,20 @@ public class PhotonManager : Singleton<PhotonManager>
 {
 	private const string GameVersion = "1.0";
 
-	public MapData CurrentMap { get; set; }
+	private MapData currentMap;
+
+	public MapData CurrentMap
+	{
+		get
+		{
+			return currentMap;
+		}
+		set
+		{
+			currentMap = value;
+			Debug.Log("Map chosen: lane " + value.laneId + ", " + value.framesCount + " frames");
+		}
+	}
 
 	public UserData CurrentOpponentData { get; private set; }
 
