@@ -4,11 +4,14 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Signs the player in on start, keeps the player's data and the server's time.
+/// Loads the game's configs and signs the player in on start; keeps the player's data, inventory
+/// and the server's time.
 /// </summary>
 public class UserDataManager : Singleton<UserDataManager>
 {
 	public UserData userData;
+	public GameConfig config;
+	public BowlingInventoryData inventory = new BowlingInventoryData();
 
 	private TimeSpan serverTimeOffset;
 
@@ -53,9 +56,6 @@ public class UserDataManager : Singleton<UserDataManager>
 			}
 		}, Debug.LogError);
 	}
-
-	public GameConfig config;
-	public BowlingInventoryData inventory = new BowlingInventoryData();
 
 	private static T LoadConfig<T>(string name) where T : new()
 	{
