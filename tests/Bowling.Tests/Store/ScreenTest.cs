@@ -25,12 +25,7 @@ public abstract class ScreenTest : BackendTest
 	protected static GameObject Off(Transform parent) => Ui<Transform>(parent, false).gameObject;
 
 	// A prefab: its components and children, added after, get no Awake.
-	protected static GameObject Prefab(string name)
-	{
-		GameObject root = new GameObject(name);
-		Host.RegisterResource("Prefabs/" + name, root);
-		return root;
-	}
+	protected static GameObject Prefab(string name) => Scene.Prefab("Prefabs/" + name);
 
 	protected static PopupManager Popups()
 	{
