@@ -10,7 +10,7 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		InstantGameplayManager.Arena arena = InstantGameplayManager.Arena.BowlingAlley;
-		if (args.Length > 0 && !Enum.TryParse(args[0], true, out arena))
+		if (args.Length > 0 && (!Enum.TryParse(args[0], true, out arena) || !Enum.IsDefined(arena)))
 		{
 			Console.Error.WriteLine("Unknown arena " + args[0] + "; one of: " + string.Join(", ", Enum.GetNames(typeof(InstantGameplayManager.Arena))));
 			return 1;

@@ -46,6 +46,29 @@ public class BowlingGame
 	}
 
 	/// <summary>
+	/// The pins that the player's earlier balls knocked down from the rack now standing: 0 when the
+	/// next ball starts a new rack (a new frame, or in the last frame after a strike or a spare).
+	/// </summary>
+	public int PinsDownInRack(bool mine)
+	{
+		List<int>[] frames = mine ? myFrames : opponentFrames;
+		int down = 0;
+		foreach (int pins in frames[CurrentFrame(frames)])
+		{
+			down = (down + pins) % Pins;
+		}
+		return down;
+	}
+
+	/// <summary>
+	/// True once the player's last frame is complete.
+	/// </summary>
+	public bool IsOver(bool mine)
+	{
+		return IsComplete(mine ? myFrames : opponentFrames, framesCount - 1);
+	}
+
+	/// <summary>
 	/// The balls of a frame.
 	/// </summary>
 	public List<int> GetThrows(bool mine, int frame)

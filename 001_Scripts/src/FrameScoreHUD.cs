@@ -26,6 +26,7 @@ public class FrameScoreHUD : MonoBehaviour
 		BowlingGame game = GameManager.Instance.CurrentGame;
 		List<int> thrown = game.GetThrows(mine, frameIndex);
 		int standing = 10;
+		bool firstOfRack = true;
 		for (int i = 0; i < balls.Length; i++)
 		{
 			if (i >= thrown.Count)
@@ -34,8 +35,9 @@ public class FrameScoreHUD : MonoBehaviour
 				continue;
 			}
 			int pins = thrown[i];
-			balls[i].text = pins == standing ? (standing == 10 ? "X" : "/") : pins.ToString();
+			balls[i].text = pins == standing ? (firstOfRack ? "X" : "/") : pins.ToString();
 			standing -= pins;
+			firstOfRack = standing == 0;
 			if (standing == 0)
 			{
 				standing = 10;

@@ -1,9 +1,10 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The gameplay scene's manager: its references, whose turn it is, the game's state (broadcast to
-/// every BowlingActor) and the scores of the current game.
+/// every BowlingActor), the course of each throw and the scores of the current game.
 /// </summary>
 public class GameManager : Singleton<GameManager>
 {
@@ -46,7 +47,9 @@ public class GameManager : Singleton<GameManager>
 
 	/// <summary>
 	/// Setting it tells every actor before and after the change. On Throw_ShowTrowResults the pins
-	/// that are down are recorded for the player whose turn it is, and the scores are refreshed.
+	/// knocked down by the ball are recorded for the player whose turn it is, and the scores are
+	/// refreshed. The arrows show only while the ball waits for the throw; a thrown ball is followed
+	/// to the end of its throw.
 	/// </summary>
 	public State CurrentState
 	{
@@ -59,16 +62,76 @@ public class GameManager : Singleton<GameManager>
 			{
 				RecordPinsDown();
 			}
+			if (mArrows != null)
+			{
+				mArrows.gameObject.SetActive(value == State.Throw_HandleNextBall);
+			}
 			BowlingActor.PostRegisterState(value);
+			if (value == State.Throw_BallThrowed)
+			{
+				StartCoroutine(EndThrow());
+			}
 		}
 	}
 
-	void Start()
+	/// <summary>
+	/// Starts the game with the player's ball (the current ball, with its properties) and its
+	/// shadow; in single player every ball is the player's. The first ball is readied on the next
+	/// frame, once every actor has registered in its Start.
+	/// </summary>
+	IEnumerator Start()
 	{
 		CurrentGame = new BowlingGame(PhotonManager.Instance.CurrentMap.framesCount);
 		if (scoresHUD != null)
 		{
 			scoresHUD.Init();
+		}
+		if (SinglePlayer)
+		{
+			mMyTurn = true;
+		}
+		BallProperty properties = UserDataManager.Instance.userData.currentBowl.properties;
+		string prefabName = GlobalConst.sBallPrefix + properties.ballName;
+		(Resources.Load(prefabName) as GameObject).GetComponent<Ball>().ballProperties = properties;
+		GameObject ball = InstantiateSynchronizedSceneObject(prefabName, BallOrigin.position, Quaternion.identity, 0, null);
+		GameObject shadow = InstantiateSynchronizedSceneObject(GlobalConst.sBallPath + BallShadowPrefabs[0].name, BallShadowPrefabs[0].position, BallShadowPrefabs[0].rotation, 0, null);
+		shadow.transform.parent = BallOrigin;
+		shadow.GetComponent<ShadowBall>().SetBall(ball.transform);
+		yield return null;
+		CurrentState = State.Throw_HandleNextBall;
+	}
+
+	/// <summary>
+	/// A throw ends once the ball has stopped, has left the lane (into the gutter) or has rolled for
+	/// the time limit: the ball is stopped, the pins settle and are counted, and the next ball is
+	/// readied, unless the game is over.
+	/// </summary>
+	private IEnumerator EndThrow()
+	{
+		Ball ball = mBall.GetComponent<Ball>();
+		Rigidbody body = mBall.GetComponent<Rigidbody>();
+		float limit = Time.time + GlobalConst.sThrowTimeLimit;
+		ball.inGutter = false;
+		// The throw's force reaches the ball in the next physics step.
+		yield return null;
+		while (body.velocity.magnitude > GlobalConst.sBallStoppedSpeed && !ball.inGutter && Time.time < limit)
+		{
+			yield return null;
+		}
+		CurrentState = State.Throw_StopTheBall;
+		ball.Stop();
+		yield return new WaitForSeconds(GlobalConst.sThrowStepDelay);
+		CurrentState = State.Throw_WaitBeforeEnd;
+		yield return new WaitForSeconds(GlobalConst.sPinsSettleTime);
+		CurrentState = State.Throw_ShowTrowResults;
+		yield return new WaitForSeconds(GlobalConst.sThrowStepDelay);
+		if (CurrentGame.IsOver(mMyTurn))
+		{
+			Debug.Log("Game over, final score " + CurrentGame.GetFrameScores(mMyTurn, PhotonManager.Instance.CurrentMap.framesCount, null));
+		}
+		else
+		{
+			CurrentState = State.Throw_HandleNextBall;
 		}
 	}
 
@@ -84,7 +147,8 @@ public class GameManager : Singleton<GameManager>
 				down++;
 			}
 		}
-		CurrentGame.AddThrow(mMyTurn, down);
+		// Pins knocked by the rack's earlier balls are out of play.
+		CurrentGame.AddThrow(mMyTurn, down - CurrentGame.PinsDownInRack(mMyTurn));
 		if (scoresHUD != null)
 		{
 			scoresHUD.RefreshScores();

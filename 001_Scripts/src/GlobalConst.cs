@@ -24,8 +24,18 @@ public static class GlobalConst
 	// Ball physics: a negative multiplier brakes the ball against its velocity.
 	public static float sBallStoppingForceMultiplier = -2f;
 	public static float sLaneFrictionTime = 2f;
-	public static float sLaneFrictionFactor1 = 4f;
-	public static float sLaneFrictionFactor2 = 8f;
+	// Each physics step of sLaneFrictionTime the lane takes 1/factor of the throw's spin: factors
+	// above the steps in that time (100 at Unity's 0.02 s step) slow the spin and never reverse it.
+	public static float sLaneFrictionFactor1 = 400f;
+	public static float sLaneFrictionFactor2 = 800f;
+
+	// A throw ends when the ball is slower than sBallStoppedSpeed, is in the gutter or has rolled
+	// for sThrowTimeLimit seconds; the pins settle for sPinsSettleTime, and the other states of a
+	// throw follow each other sThrowStepDelay apart.
+	public static float sBallStoppedSpeed = 0.1f;
+	public static float sThrowTimeLimit = 8f;
+	public static float sPinsSettleTime = 2f;
+	public static float sThrowStepDelay = 1f;
 
 	// Sound volumes
 	public static float sIceBallImpactSoundVolume = 0.6f;

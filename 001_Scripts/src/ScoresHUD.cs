@@ -155,6 +155,7 @@ public class ScoresHUD : MonoBehaviour
 	{
 		this.RefreshMineScores();
 		this.RefreshOpponentScores();
+		this.HideExtraScores();
 	}
 
 	public void RefreshMineScores()

@@ -15,7 +15,6 @@ public class UserData : BelviniaData
 	public List<string> friendsLoginReward = new List<string>();
 	public Dictionary<string, LadderData> ladders = new Dictionary<string, LadderData>();
 	public string freeChipsResetTime;
-	public BowlingData.ItemData currentBowl;
 
 	// Amounts bought with real money, by currency.
 	public int SCPurchased;
@@ -23,6 +22,18 @@ public class UserData : BelviniaData
 	public int minigamesPurchased;
 	public int level = 1;
 	public string currentBowlId;
+
+	/// <summary>
+	/// The item of currentBowlId, the items config's first ball while none is selected.
+	/// </summary>
+	public BowlingData.ItemData currentBowl
+	{
+		get
+		{
+			ItemsDataConfig itemsData = Singleton<UserDataManager>.Instance.config.itemsData;
+			return itemsData.GetItemData(currentBowlId) ?? itemsData.items.Find(item => item.itemType == "ball");
+		}
+	}
 
 	public int crowns;
 	public int BMFreeStartCounter;

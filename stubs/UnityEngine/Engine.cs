@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (host program): Time, Input (tilt and the key pressed), KeyCode,
+// Stand-in for the Unity engine (host program): Time, Input (tilt, the key pressed, the pointer), KeyCode,
 // Random, Application.isEditor and the inspector attributes.
 using System;
 
@@ -30,6 +30,24 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return pressedKey == key;
+		}
+
+		// The pointer (mouse or first touch) the host moves and holds down; Host.RunFrame keeps
+		// whether it was held in the frame before, for the pressed and released frames.
+		public static Vector3 mousePosition { get; set; }
+
+		public static bool mouseHeld { get; set; }
+
+		internal static bool mouseHeldBefore;
+
+		public static bool GetMouseButtonDown(int button)
+		{
+			return button == 0 && mouseHeld && !mouseHeldBefore;
+		}
+
+		public static bool GetMouseButtonUp(int button)
+		{
+			return button == 0 && !mouseHeld && mouseHeldBefore;
 		}
 	}
 

@@ -43,6 +43,7 @@ namespace UnityEngine
 			DG.Tweening.DOTween.Step(deltaTime);
 			Call("LateUpdate");
 			Input.pressedKey = null;
+			Input.mouseHeldBefore = Input.mouseHeld;
 			Time.now += deltaTime;
 		}
 
@@ -94,6 +95,9 @@ namespace UnityEngine
 			SceneManagement.SceneManager.Reset();
 			Input.acceleration = Vector3.zero;
 			Input.pressedKey = null;
+			Input.mousePosition = Vector3.zero;
+			Input.mouseHeld = false;
+			Input.mouseHeldBefore = false;
 		}
 
 		static List<T> Live<T>()

@@ -4,18 +4,10 @@ using Xunit;
 public class ActorTests
 {
 	[Fact]
-	public void StateReachesEveryActor_RemoteShadowFollowsBall_ArrowsBlinkInTurn()
+	public void StateReachesEveryActor_ShadowFollowsBall_ArrowsBlinkWhileTheBallWaits()
 	{
-		GameManager gm = Scene.Game(offline: false);
-		Ball ball = Scene.Ball();
+		GameManager gm = Scene.Game();
 		Pin pin = Scene.Pin();
-
-		GameObject shadowPrefab = Scene.Prefab("Balls/Shadow");
-		shadowPrefab.transform.position = new Vector3(0, 0.1f, 0);
-		shadowPrefab.AddComponent<PhotonView>();
-		shadowPrefab.AddComponent<ShadowBall>();
-		// Another client's shadow: it attaches itself to this client's ball.
-		Transform shadow = Object.Instantiate(shadowPrefab).transform;
 
 		Sprite on = new Sprite();
 		GameObject arrowsPrefab = Scene.Prefab("Arrows");
@@ -27,7 +19,8 @@ public class ActorTests
 		arrows = Object.Instantiate(arrows);
 		Assert.Same(gm.mArrows, arrows.transform);
 		Assert.Same(gm.World, arrows.transform.parent);
-		Host.RunFrame();
+		Ball ball = Scene.Play(gm);
+		Transform shadow = Object.FindObjectOfType<ShadowBall>().transform;
 
 		ball.transform.position = new Vector3(1, 2, 3);
 		pin.ApplyBallPower(new Vector3(0, 0, 1));
@@ -40,10 +33,12 @@ public class ActorTests
 		{
 			ball.transform.position = new Vector3(1, y, 3);
 			Host.RunFrame(0.3f);
-			Assert.Equal(new Vector3(1, Mathf.Min(0.1f, y), 3).ToString(), shadow.position.ToString());
+			Assert.Equal(new Vector3(1, Mathf.Min(0f, y), 3).ToString(), shadow.position.ToString());
 			int group = System.Array.FindIndex(new[] { arrows.firstArrows, arrows.secondArrows, arrows.thirdArrows }, g => g[0].sprite == on);
 			lit += group;
 		}
 		Assert.Equal("012-1012-1", lit);
+		gm.CurrentState = GameManager.State.Throw_BallThrowed;
+		Assert.False(arrows.gameObject.activeSelf);
 	}
 }

@@ -7,21 +7,17 @@ public class BallTests
 	public void ThrownBall_RollsSteersAndPushesPins_FloorAndGutterContacts()
 	{
 		GameManager gm = Scene.Game();
-		Ball ball = Scene.Ball(power: 3f);
 		Pin pin = Scene.Pin();
 		GameObject floor = Scene.Layer(GlobalConst.sFloorLayer);
+		// Readied at the origin, the ball falls until the floor holds it.
+		Ball ball = Scene.Play(gm);
 		AudioSource[] sounds = ball.BallSounds.GetComponentsInChildren<AudioSource>();
 		Rigidbody body = ball.GetComponent<Rigidbody>();
-		Host.RunFrame();
-
-		// Readied at the origin, the ball falls until the floor holds it.
-		gm.CurrentState = GameManager.State.Throw_HandleNextBall;
 		ball.gameObject.SendMessage("OnCollisionEnter", new Collision(floor, new ContactPoint[0]));
 		Assert.True(sounds[(int)BallSounds.SoundType.Floor].isPlaying && body.isKinematic);
 
-		gm.mMyTurn = true;
 		Input.acceleration = new Vector3(0.5f, 0, 0);
-		ball.Throw(new Vector3(0, 0, 60f), new Vector3(10f, 0, 0));
+		ball.Throw(new Vector3(0, 0, 60f * body.mass), new Vector3(10f, 0, 0));
 		gm.CurrentState = GameManager.State.Throw_BallThrowed;
 		ball.gameObject.SendMessage("OnCollisionStay", new Collision(floor, new ContactPoint[0]));
 		for (int i = 0; i < 30; i++)
@@ -30,9 +26,9 @@ public class BallTests
 		}
 		Assert.True(sounds[(int)BallSounds.SoundType.Roll].isPlaying);
 		Assert.Equal(1f, body.velocity.z, 3);
-		// Tilt: 0.5 x controlValue 10 each step of 1/60 s over 30 steps.
-		Assert.Equal(2.5f, body.velocity.x, 3);
-		Assert.True(ball.transform.position.z > 0.4f && ball.transform.position.x > 0.6f);
+		// Tilt: 0.5 x controlValue each step of 1/60 s over 30 steps; the lane slows the spin.
+		Assert.Equal(0.25f * ball.controlValue / body.mass, body.velocity.x, 3);
+		Assert.True(ball.transform.position.z > 0.4f && body.angularVelocity.x > 0);
 
 		// On the bot's turn the bot tilts toward the lane centre, left of the ball.
 		gm.mMyTurn = false;
@@ -46,7 +42,7 @@ public class BallTests
 		ball.gameObject.SendMessage("OnCollisionEnter", new Collision(pin.gameObject, new[] { contact }));
 		Host.RunFrame();
 		Assert.True(pin.IsDown && ball.ballHitPins);
-		Assert.Equal(new Vector3(0, 0, 3f / 60f).ToString(), pin.GetComponent<Rigidbody>().velocity.ToString());
+		Assert.Equal(new Vector3(0, 0, ball.GetMaxPowerValue() / 60f).ToString(), pin.GetComponent<Rigidbody>().velocity.ToString());
 		Assert.True(sounds[(int)BallSounds.SoundType.Pin].isPlaying && !sounds[(int)BallSounds.SoundType.Roll].isPlaying);
 
 		ball.gameObject.SendMessage("OnCollisionEnter", new Collision(Scene.Layer(GlobalConst.sGutterLayer), new ContactPoint[0]));

@@ -5,17 +5,31 @@ using UnityEngine.UI;
 // Builds the gameplay scene's objects as the scene and its prefabs would wire them.
 static class Scene
 {
-	public static GameManager Game(bool offline = true)
+	public static GameManager Game()
 	{
 		Host.Reset();
 		Belvinia.Services.Backend.Reset();
 		Facebook.Unity.TestUsers.Reset();
-		PhotonNetwork.offlineMode = offline;
+		PhotonNetwork.offlineMode = true;
 		PhotonManager.Instance.CurrentMap = new MapData { laneId = "BowlingAlley", framesCount = 10 };
 		GameManager gm = new GameObject("GameManager").AddComponent<GameManager>();
 		gm.World = new GameObject("World").transform;
 		gm.BallOrigin = new GameObject("BallOrigin").transform;
 		gm.BallOrigin.position = new Vector3(0, 0.2f, 0);
+		new GameObject("BallManager").AddComponent<BallManager>();
+		// The prefabs of the player's ball (the items config's first, "Normal"), its sounds and its shadow.
+		Prefab(GlobalConst.sBallSoundsName).AddComponent<BallSounds>();
+		foreach (string sound in new[] { "Floor", "Roll", "Pin" })
+		{
+			Host.RegisterResource(GlobalConst.sBallSfxPath + sound, new AudioClip());
+		}
+		GameObject ball = Prefab(GlobalConst.sBallPrefix + "Normal");
+		ball.AddComponent<Rigidbody>();
+		ball.AddComponent<Collider>();
+		ball.AddComponent<PhotonView>();
+		ball.AddComponent<Ball>();
+		gm.BallShadowPrefabs = new[] { Prefab("Balls/Shadow").transform };
+		gm.BallShadowPrefabs[0].gameObject.AddComponent<ShadowBall>();
 		return gm;
 	}
 
@@ -27,19 +41,12 @@ static class Scene
 		return root;
 	}
 
-	public static Ball Ball(float power = 3f, float control = 10f)
+	// Starts the game: the ball is spawned, and readied on the next frame.
+	public static Ball Play(GameManager gm)
 	{
-		Prefab(GlobalConst.sBallSoundsName).AddComponent<BallSounds>();
-		foreach (string sound in new[] { "Floor", "Roll", "Pin" })
-		{
-			Host.RegisterResource(GlobalConst.sBallSfxPath + sound, new AudioClip());
-		}
-		GameObject prefab = Prefab(GlobalConst.sBallPrefix + "Normal");
-		prefab.AddComponent<Rigidbody>();
-		prefab.AddComponent<Collider>();
-		prefab.AddComponent<PhotonView>();
-		prefab.AddComponent<Ball>().ballProperties = new BallProperty { mass = 1f, power = power, control = control };
-		return Object.Instantiate(prefab).GetComponent<Ball>();
+		Host.RunFrame();
+		Host.RunFrame();
+		return gm.Ball.GetComponent<Ball>();
 	}
 
 	public static Pin Pin()

@@ -58,7 +58,7 @@ public class ScoresHudTests
 	}
 
 	// The texts of the visible entries of a row.
-	static string Texts(ScoresHUD hud, string row)
+	internal static string Texts(ScoresHUD hud, string row)
 	{
 		List<string> texts = new List<string>();
 		foreach (Transform entry in Get<Transform>(hud, row))
@@ -81,9 +81,9 @@ public class ScoresHudTests
 		{
 			pins.Add(Scene.Pin());
 		}
-		Host.RunFrame();
-		gm.mMyTurn = true;
-		foreach (int down in new[] { 10, 3, 4 })
+		Scene.Play(gm);
+		// The pins down after each ball: a strike, then 3 and 4 more of the same rack.
+		foreach (int down in new[] { 10, 3, 7 })
 		{
 			for (int i = 0; i < down; i++)
 			{
@@ -128,12 +128,12 @@ public class ScoresHudTests
 	{
 		GameManager gm = Scene.Game();
 		ScoresHUD hud = Hud(gm);
-		Host.RunFrame();
+		Scene.Play(gm);
 		for (int i = 0; i < 2 * frame; i++)
 		{
 			gm.CurrentGame.AddThrow(false, 1);
 		}
-		hud.HideExtraScores();
+		hud.RefreshScores();
 		int index = 0;
 		foreach (Transform entry in Get<Transform>(hud, "frameNumbersParent"))
 		{
