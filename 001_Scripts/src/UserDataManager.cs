@@ -25,10 +25,10 @@ public class UserDataManager : Singleton<UserDataManager>
 		config.ladderConfig = LoadConfig<LadderConfig>("ladders");
 		BelviniaWithFacebookManager.Instance.Login(() =>
 		{
-			Singleton<DataProviders>.Instance.belvinia.GetInventory(items => inventory.items = new Dictionary<string, uint>(items), Debug.LogError);
 			BelviniaWithFacebookManager.Instance.GetProfile(data =>
 			{
 				userData = data;
+				Singleton<DataProviders>.Instance.belvinia.GetInventory(items => inventory.items = new Dictionary<string, uint>(items), Debug.LogError);
 				BelviniaWithFacebookManager.Instance.GetTime(time => serverTimeOffset = time - DateTime.Now, Debug.LogError);
 			}, Debug.LogError);
 		}, Debug.LogError);

@@ -5,6 +5,11 @@ namespace Belvinia
 	/// </summary>
 	public class InternalServerError : BaseException
 	{
+		public InternalServerError(string title, string details)
+			: this(title, details, 500)
+		{
+		}
+
 		public InternalServerError(string title, string details = null, uint status = 500, string error = null, string message = null)
 			: base(ExceptionFactory.INTERNAL, status, title, details, error, message)
 		{

@@ -77,7 +77,9 @@ namespace Belvinia.Services
 			}, callback, error);
 		}
 
-		// Refused (404) for a message that is not the current profile's.
+		// Refused (404) for a message that is not the current profile's. Deleting claims it: a
+		// reward message's attachments (league reward) or items (leaderboard reward) go to the
+		// recipient's inventory first.
 		public void Delete(string messageId, Action callback, Action<Exception> error)
 		{
 			Backend.Answer(() =>
@@ -86,6 +88,12 @@ namespace Belvinia.Services
 				if (!Equals(message["profile_id"], Backend.Me()))
 				{
 					throw new UndefinedObjectException("Message not found", messageId);
+				}
+				Record properties = message.GetValueOrDefault("properties") as Record;
+				Record reward = (properties?.GetValueOrDefault("attachments") ?? properties?.GetValueOrDefault("items")) as Record;
+				if (reward != null)
+				{
+					Backend.Give((string)message["profile_id"], Inventory.ItemsCollection.FromDict(reward));
 				}
 				Backend.messages.Remove(message);
 			}, callback, error);

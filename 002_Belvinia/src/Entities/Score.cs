@@ -79,8 +79,9 @@ namespace Belvinia.Entities
 			}
 			set
 			{
-				// Setting the profile does not update profileInstance, so after a read, later
-				// assignments are not seen through this getter.
+				// Setting the profile also replaces profileInstance, so the getter gives the profile
+				// set, even after a read.
+				profileInstance = value;
 				setValue("profile", value);
 			}
 		}

@@ -48,6 +48,7 @@ public class BackendJobTests : BackendTest
 	{
 		Backend.AddProfileTemplate("PT_NEWUSER", new Dictionary<string, object> { { "freeChipsResetTime", "2030-01-01 10:00" }, { "invitedFriends", new List<string> { "fb7" } } });
 		UserData data = UserDataManager.Instance.userData;
+		Assert.DoesNotContain(Logs, l => l.StartsWith("Profile not found"));
 		Assert.StartsWith("User_", data.name);
 		Assert.Equal("2030-01-01 10:00", data.freeChipsResetTime);
 		Assert.Equal(new[] { "fb7" }, data.invitedFriends);
@@ -158,6 +159,7 @@ public class BackendJobTests : BackendTest
 		Assert.Equal(50u, rewards[0].reward["coins"]);
 		Assert.Equal(5u, rewards[1].reward["gems"]);
 		Do((c, e) => Manager.ClaimLeaderboardRewards(rewards.Select(r => r.messageID).ToArray(), c, e));
+		Assert.Equal(new ItemsCollection { { "coins", 50 }, { "gems", 5 } }, Get<ItemsCollection>(Provider.GetInventory));
 
 		Do(Manager.GetAwaitingMessages);
 		Assert.Contains("Message: welcome", Logs);

@@ -119,6 +119,8 @@ public class EntityTests
 		var s = Rec<Score>("{\"value\":12,\"profile\":{\"id\":\"u\",\"properties\":{\"lvl\":2}}}");
 		Assert.Equal((12, (int?)null, "u", 2L), (s.value, s.rank, s.profile.id, s.profile.properties["lvl"]));
 		Assert.Same(s.Data["profile"], s.profile.Data);
+		s.profile = new Profile { name = "Carol" };
+		Assert.Equal("Carol", s.profile.name);
 		Assert.Null(Rec<Score>("{}").profile);
 	}
 

@@ -8,6 +8,7 @@ public class ErrorTests
 	[Theory]
 	[InlineData("/missing-argument", 400, typeof(MissingArgumentException))]
 	[InlineData("/unknown", 400, typeof(InvalidArgumentException))]
+	[InlineData("/internal-error", 500, typeof(InternalServerError))]
 	public void FromDictionary_TypeWinsElseStatus(string type, int status, Type expected)
 	{
 		var json = "{\"type\":\"" + type + "\",\"title\":\"T\",\"details\":\"D\",\"status\":" + status + "}";
