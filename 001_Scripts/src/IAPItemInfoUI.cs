@@ -63,7 +63,7 @@ public class IAPItemInfoUI : MonoBehaviour
 		if (property.type != "packs" && property.items[0].discountMultiplier > 1d)
 		{
 			this.discount.SetActive(true);
-			this.discountText.text = string.Format("+{0}%", ((property.items[0].discountMultiplier - 1.0) * 100.0).ToString());
+			this.discountText.text = string.Format("+{0}%", ((property.items[0].discountMultiplier - 1.0) * 100.0).ToString("0.##"));
 			previousAmount.gameObject.SetActive(true);
 			previousAmount.text = property.items[0].amount.ToString("N0");
 			discountedPurchase = true;

@@ -177,6 +177,7 @@ public class IAPStoreScreen : MonoBehaviour
 	{
 		if (querying)
 		{
+			loading = false;
 			PopupManager.Instance.HideLoadingPopup();
 			PopupManager.Instance.ShowMessagePopup(false, Localization.Localize("POPUP_BELVINIA_CONNECTION_FAIL_TITLE"), Localization.Localize("POPUP_BELVINIA_CONNECTION_FAIL_TITLE"), delegate
 			{

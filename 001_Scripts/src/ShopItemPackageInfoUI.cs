@@ -68,7 +68,7 @@ public class ShopItemPackageInfoUI : MonoBehaviour
 		if (ip.addedValues.Count == 1 && ip.discountMultiplier > 1)
 		{
 			discount.SetActive(true);
-			discountText.text = string.Format("+{0}%", ((ip.discountMultiplier - 1) * 100f).ToString());
+			discountText.text = string.Format("+{0}%", ((ip.discountMultiplier - 1) * 100f).ToString("0.##"));
 			previousAmount.gameObject.SetActive(true);
 			previousAmount.text = ip.addedValues[0].quantity.ToString("N0");
 			this.discountedPurchase = true;

@@ -121,4 +121,19 @@ public class IAPStoreTests : ScreenTest
 		Assert.Equal("Connection failed", popups.messageTitle.text);
 		Assert.Equal("Billing service unavailable", popups.messageText.text);
 	}
+
+	[Fact]
+	public void Store_QueryUnanswered_ConnectionPopupLeavesTheStore()
+	{
+		PopupManager popups = Popups();
+		SceneManager.LoadScene("Menu");
+		SceneManagerController.Instance.LoadSceneAndSavePrevious(GlobalConst.sIAPStoreSceneName);
+		InAppManager.Instance.gameObject.SetActive(false);
+		Screen();
+		Frames(10.5f);
+		Assert.False(popups.loadingPopup.activeSelf);
+		popups.OnOkButton();
+		Frames(0.5f);
+		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+	}
 }

@@ -22,17 +22,18 @@ public class ShopTests : ScreenTest
 
 	static Image[] Points(Transform parent) => Enumerable.Range(0, 5).Select(i => Ui<Image>(parent)).ToArray();
 
-	static ShopItemInfoUI Entry(ShopScreen shop, GameObject pricePrefab, string id)
+	static GameObject EntryPrefab()
 	{
-		ShopItemInfoUI entry = Ui<ShopItemInfoUI>(shop.transform);
-		Transform t = entry.transform;
+		GameObject root = Prefab("ShopItem");
+		ShopItemInfoUI entry = root.AddComponent<ShopItemInfoUI>();
+		Transform t = root.transform;
 		entry.inUse = Off(t);
 		entry.buy = Off(t);
 		entry.select = Off(t);
 		entry.playSlots = Off(t);
 		entry.locked = Off(t);
 		entry.priceContainer = Ui<Transform>(t).gameObject;
-		entry.pricePrefab = pricePrefab;
+		entry.pricePrefab = PricePrefab();
 		entry.itemStats = Ui<ShopItemInfoStats>(t, false);
 		entry.itemStats.enabledPoint = new Sprite();
 		entry.itemStats.weightStats = Points(t);
@@ -41,8 +42,25 @@ public class ShopTests : ScreenTest
 		entry.name = Ui<Text>(t);
 		entry.image = Ui<Image>(t);
 		entry.requiredLevel = Ui<Text>(t);
-		entry.InitData(Users.config.itemsData.items.Single(i => i.id == id), shop);
-		return entry;
+		return root;
+	}
+
+	static void AddPackage(string json) => Belvinia.Services.Backend.AddResource(new ItemPackage { Data = (Dictionary<string, object>)Belvinia.JSONConverter.ToObject(json) });
+
+	// The shop as the scene wires it, over two item packages of the server: 10 aim for 300 soft at
+	// +20% named "Aim Pack", and 1 aim for 10 hard without properties.
+	static ShopScreen Shop()
+	{
+		Popups();
+		Give("soft", 1000);
+		AddPackage("""{"properties":{"packageName":"Aim Pack","discountMultiplier":1.2},"content":{"items":[{"item_label":"powerup_aim","quantity":10}],"price":[{"soft":300}]}}""");
+		AddPackage("""{"content":{"items":[{"item_label":"powerup_aim","quantity":1}],"price":[{"hard":10}]}}""");
+		ShopScreen shop = new GameObject("Shop").AddComponent<ShopScreen>();
+		shop.itemsContent = Ui<Transform>(shop.transform);
+		shop.itemPrefab = EntryPrefab();
+		shop.packagePrefab = PackagePrefab();
+		Host.RunFrame();
+		return shop;
 	}
 
 	static string State(ShopItemInfoUI e) => string.Join(",", new[] { e.inUse, e.buy, e.select, e.playSlots, e.locked }.Where(g => g.activeSelf).Select(g => g == e.inUse ? "inUse" : g == e.buy ? "buy" : g == e.select ? "select" : g == e.playSlots ? "slots" : "locked"));
@@ -50,15 +68,16 @@ public class ShopTests : ScreenTest
 	static string[] Prices(ShopItemInfoUI e) => e.priceContainer.GetComponentsInChildren<PriceItemUI>().Select(p => p.amountText.text).ToArray();
 
 	[Fact]
-	public void ShopItems_ShowStatesStatsAndPrices_SelectEquips_PriceBuys()
+	public void Shop_ListsItemsAndPackages_ShowsStatesStatsAndPrices_SelectEquips_PriceBuys()
 	{
-		Popups();
-		Give("soft", 1000);
 		Give("ball_basic", 1);
-		ShopScreen shop = new GameObject("Shop").AddComponent<ShopScreen>();
-		GameObject price = PricePrefab();
-		ShopItemInfoUI basic = Entry(shop, price, "ball_basic"), thunder = Entry(shop, price, "ball_thunder");
-		ShopItemInfoUI disco = Entry(shop, price, "ball_disco"), aim = Entry(shop, price, "powerup_aim");
+		Transform list = Shop().itemsContent;
+		ShopItemInfoUI basic = Row<ShopItemInfoUI>(list, 0), thunder = Row<ShopItemInfoUI>(list, 1);
+		ShopItemInfoUI disco = Row<ShopItemInfoUI>(list, 2), aim = Row<ShopItemInfoUI>(list, 3);
+		ShopItemPackageInfoUI[] packages = { Row<ShopItemPackageInfoUI>(list, 4), Row<ShopItemPackageInfoUI>(list, 5) };
+		Assert.Equal(6, list.childCount);
+		Assert.Equal(new[] { "Aim Pack", "Powerup Pack" }, packages.Select(p => p.name.text));
+		Assert.Equal(new[] { "300", "10" }, packages.Select(p => p.priceUI.amountText.text));
 
 		Assert.Equal(new[] { "select", "locked", "slots", "buy" }, new[] { basic, thunder, disco, aim }.Select(State));
 		Assert.Equal(new[] { "Basic Ball", "Thunder Ball", "Aim" }, new[] { basic, thunder, aim }.Select(e => e.name.text));
@@ -81,17 +100,18 @@ public class ShopTests : ScreenTest
 		Assert.Equal(GlobalConst.sSlots, SceneManager.GetActiveScene().name);
 	}
 
-	static ShopItemPackageInfoUI Package(ShopScreen shop, uint quantity, double multiplier, Price price)
+	static GameObject PackagePrefab()
 	{
 		GameObject row = Prefab("PackageItem");
 		ShopItemPackageSingleUI single = row.AddComponent<ShopItemPackageSingleUI>();
 		single.amountText = Ui<Text>(row.transform);
 		single.image = Ui<Image>(row.transform);
 
-		ShopItemPackageInfoUI package = Ui<ShopItemPackageInfoUI>(shop.transform);
-		Transform t = package.transform;
-		t.gameObject.AddComponent<LayoutElement>();
-		t.gameObject.AddComponent<CanvasGroup>();
+		GameObject root = Prefab("Package");
+		ShopItemPackageInfoUI package = root.AddComponent<ShopItemPackageInfoUI>();
+		Transform t = root.transform;
+		root.AddComponent<LayoutElement>();
+		root.AddComponent<CanvasGroup>();
 		package.buy = Ui<Transform>(t).gameObject;
 		package.priceUI = Ui<PriceItemUI>(t);
 		package.priceUI.amountText = Ui<Text>(t);
@@ -105,36 +125,29 @@ public class ShopTests : ScreenTest
 		package.itemPackageItems = Ui<Transform>(t);
 		package.itemPackageSingleItem = row.transform;
 		package.name = Ui<Text>(t);
-		ItemPackageData data = new ItemPackageData { discountMultiplier = multiplier, prices = new List<Price> { price } };
-		data.addedValues = new List<AddedValue> { new AddedValue { item_label = "powerup_aim", quantity = quantity } };
-		data.properties = new List<ItemProperty> { Users.config.itemsData.items.Single(i => i.id == "powerup_aim").properties };
-		package.InitData(data, shop);
-		return package;
+		return root;
 	}
 
 	[Fact]
 	public void Package_ShowsItemsAndDiscount_BuyingTakesCurrencyAndGrants_ShortCurrencyRefused()
 	{
-		PopupManager popups = Popups();
-		Give("soft", 1000);
-		ShopScreen shop = new GameObject("Shop").AddComponent<ShopScreen>();
-		ShopItemPackageInfoUI package = Package(shop, 8, 1.25, new Price { { "soft", 300 } });
-		Assert.Equal("Powerup Pack", package.name.text);
-		Assert.Equal("10", package.itemPackageItems.GetComponentsInChildren<ShopItemPackageSingleUI>().Single().amountText.text);
-		Assert.Equal("+25%", package.discountText.text);
-		Assert.Equal("8", package.previousAmount.text);
-		Assert.Equal("300", package.priceUI.amountText.text);
+		Transform list = Shop().itemsContent;
+		PopupManager popups = PopupManager.Instance;
+		ShopItemPackageInfoUI package = Row<ShopItemPackageInfoUI>(list, 4);
+		Assert.Equal(new[] { "12", "1" }, new[] { 4, 5 }.Select(i => Row<ShopItemPackageInfoUI>(list, i).itemPackageItems.GetComponentsInChildren<ShopItemPackageSingleUI>().Single().amountText.text));
+		Assert.Equal("+20%", package.discountText.text);
+		Assert.Equal("10", package.previousAmount.text);
 
 		package.OnBuyClick();
 		Assert.Equal(700u, Users.inventory.items["soft"]);
-		Assert.Equal(10u, Users.inventory.items["powerup_aim"]);
-		Assert.Equal(10u, Get<ItemsCollection>(Provider.GetInventory)["powerup_aim"]);
+		Assert.Equal(12u, Users.inventory.items["powerup_aim"]);
+		Assert.Equal(12u, Get<ItemsCollection>(Provider.GetInventory)["powerup_aim"]);
 		Assert.False(popups.loadingPopup.activeSelf);
 
-		Package(shop, 1, 1, new Price { { "hard", 10 } }).OnBuyClick();
+		Row<ShopItemPackageInfoUI>(list, 5).OnBuyClick();
 		Assert.True(popups.messagePopup.activeSelf);
 		Assert.Equal("Not enough currency", popups.messageTitle.text);
-		Assert.Equal(new Dictionary<string, uint> { { "soft", 700 }, { "powerup_aim", 10 } }, Users.inventory.items);
+		Assert.Equal(new Dictionary<string, uint> { { "soft", 700 }, { "powerup_aim", 12 } }, Users.inventory.items);
 	}
 
 	[Fact]
