@@ -136,6 +136,27 @@ public class FacebookDataProvider : GenericDataProvider<FacebookData>
 		});
 	}
 
+	/// <summary>
+	/// The user's friends who don't play the game yet, each with "id" and "name".
+	/// </summary>
+	public void GetInvitableFriends(Action<List<Dictionary<string, object>>> callback, Action<Exception> error)
+	{
+		FB.API("/me/invitable_friends", result =>
+		{
+			if (result.Error != null)
+			{
+				error(new Exception(result.Error));
+				return;
+			}
+			List<Dictionary<string, object>> friends = new List<Dictionary<string, object>>();
+			foreach (object friend in (List<object>)result.ResultDictionary["data"])
+			{
+				friends.Add((Dictionary<string, object>)friend);
+			}
+			callback(friends);
+		});
+	}
+
 	public void ActivateApp()
 	{
 		Init(FB.ActivateApp, null);

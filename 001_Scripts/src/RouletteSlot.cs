@@ -16,6 +16,9 @@ public class RouletteSlot : MonoBehaviour
         background.fillAmount = fillAmount;
 
         BowlingData.ItemData itc = Singleton<UserDataManager>.Instance.config.itemsData.GetItemData(ric.itemID);
+        Sprite icon = Resources.Load<Sprite>("ShopItemIcons/" + itc.image);
+        if (icon != null)
+            itemIcon.sprite = icon;
 
         string text = string.Empty;
 

@@ -72,7 +72,8 @@ namespace Facebook.Unity
 		}
 
 		// The Graph API: "me" or "<id>" gives the user's id, name and gender, "<id>/friends" its
-		// friends who use the app, and "<id>/picture" (public, as on Facebook) its picture's url.
+		// friends who use the app, "<id>/invitable_friends" those who don't, and "<id>/picture"
+		// (public, as on Facebook) its picture's url.
 		public static void API(string query, FacebookDelegate<IResult> callback)
 		{
 			Ready();
@@ -95,9 +96,9 @@ namespace Facebook.Unity
 			{
 				result.ResultDictionary = new Dictionary<string, object> { { "id", user.id }, { "name", user.name }, { "gender", user.gender } };
 			}
-			else if (path[1] == "friends")
+			else if (path[1] == "friends" || path[1] == "invitable_friends")
 			{
-				result.ResultDictionary["data"] = user.friends.Select(TestUsers.Find).Where(f => f.installed).Select(f => (object)new Dictionary<string, object> { { "id", f.id }, { "name", f.name } }).ToList();
+				result.ResultDictionary["data"] = user.friends.Select(TestUsers.Find).Where(f => f.installed == (path[1] == "friends")).Select(f => (object)new Dictionary<string, object> { { "id", f.id }, { "name", f.name } }).ToList();
 			}
 			else
 			{

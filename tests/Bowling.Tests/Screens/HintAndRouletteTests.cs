@@ -5,7 +5,7 @@ using Xunit;
 public class HintAndRouletteTests : ScreenTest
 {
 	[Fact]
-	public void HintText_ShowsALocalisedHintOnEnable_RouletteSlot_ShowsColourAngleFillAndDigits()
+	public void HintText_ShowsALocalisedHintOnEnable_RouletteSlot_ShowsColourAngleFillDigitsAndItemIcon()
 	{
 		string[] hints = { "Tilt the device to aim before you throw.", "Swipe in a curve to spin the ball.", "Power-ups help you out of a tight spot." };
 		GameObject hint = new GameObject("Hint");
@@ -17,6 +17,8 @@ public class HintAndRouletteTests : ScreenTest
 		hint.SetActive(true);
 		Assert.Contains(text.text, hints);
 
+		Sprite icon = new Sprite();
+		Host.RegisterResource("ShopItemIcons/ball_basic", icon);
 		RouletteSlot slot = new GameObject("Slot").AddComponent<RouletteSlot>();
 		slot.quantityText = Ui<Text>(slot.transform);
 		slot.itemIcon = Ui<Image>(slot.transform);
@@ -26,5 +28,6 @@ public class HintAndRouletteTests : ScreenTest
 		Assert.Equal(Quaternion.Euler(0f, 0f, 45f), slot.background.transform.localRotation);
 		Assert.Equal(0.125f, slot.background.fillAmount);
 		Assert.Equal("2\n5\n0\n", slot.quantityText.text);
+		Assert.Same(icon, slot.itemIcon.sprite);
 	}
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -14,38 +13,51 @@ public class InviteFriendsTests : ScreenTest
 		FB.LogInWithReadPermissions(null, result => { });
 	}
 
-	static InviteFriendItemUI Row(RewardCenterScreen screen, string id, string name)
+	// The reward center as its scene wires it, started.
+	static RewardCenterScreen Screen()
 	{
-		InviteFriendItemUI row = Ui<InviteFriendItemUI>(screen.scrollRect.transform);
+		RewardCenterScreen screen = new GameObject("RewardCenter").AddComponent<RewardCenterScreen>();
+		screen.scrollRect = Ui<ScrollRect>(screen.transform);
+		screen.friendsContent = Ui<Transform>(screen.scrollRect.transform);
+		screen.inviteReward = 100;
+		InviteFriendItemUI row = screen.inviteFriendPrefab = Prefab("InviteFriend").AddComponent<InviteFriendItemUI>();
 		row.friendName = Ui<Text>(row.transform);
 		row.avatar = Ui<Image>(row.transform);
 		row.reward = Ui<Text>(row.transform);
-		row.InitData(new Dictionary<string, object> { { "id", id }, { "name", name } }, screen.inviteReward);
-		return row;
+		Host.RunFrame();
+		return screen;
 	}
 
 	[Fact]
-	public void Invites_SentGrantsAndRecordsTheId_CancelledOrFailedNeither_FriendLaterQueued_TestFacebook()
+	public void RewardCenter_ListsFriendsWhoDontPlay_InviteSentGrantsAndRecordsTheId_CancelledOrFailedNeither_FriendLaterQueued_TestFacebook()
 	{
 		TestUsers.Add("fb2", "Bob", "male", "t2", false);
-		TestUsers.Add("fb1", "Ann", "female", "t1", false, "fb2");
+		TestUsers.Add("fb3", "Cy", "male", "t3", false);
+		TestUsers.Add("fb4", "Di", "female", "t4", true);
+		TestUsers.Add("fb1", "Ann", "female", "t1", false, "fb2", "fb3", "fb4");
 		TestUsers.SignInAs = "fb1";
 		Do(Manager.LoginWithFacebook);
-		RewardCenterScreen screen = new GameObject("RewardCenter").AddComponent<RewardCenterScreen>();
-		screen.scrollRect = Ui<ScrollRect>(screen.transform);
-		screen.inviteReward = 100;
-		InviteFriendItemUI bob = Row(screen, "fb2", "Bob");
+		RewardCenterScreen screen = Screen();
+		Transform list = screen.friendsContent;
+		Assert.Equal(2, list.childCount);
+		InviteFriendItemUI bob = Row<InviteFriendItemUI>(list, 0);
 		Assert.Equal("Bob", bob.friendName.text);
+		Assert.Equal("Cy", Row<InviteFriendItemUI>(list, 1).friendName.text);
 		Assert.Equal("100", bob.reward.text);
 		Assert.Equal("https://graph.facebook.com/fb2/picture", bob.avatar.sprite.name);
 
 		TestUsers.CancelDialogs = true;
 		bob.InviteFriend();
-		Row(screen, "fb9", "Gone").InviteFriend();
-		Assert.Contains("Invalid recipient", Logs);
+		Assert.Empty(Users.userData.invitedFriends);
+		FB.LogOut();
+		bob.InviteFriend();
+		Assert.Contains("Not logged in", Logs);
+		Assert.Equal(0, Screen().friendsContent.childCount);
+		Assert.Contains(Logs, log => log.Contains("active access token"));
 		Assert.Empty(Users.userData.invitedFriends);
 		Assert.False(Users.inventory.items.ContainsKey("soft"));
 
+		SignInToFacebook("fb1");
 		TestUsers.CancelDialogs = false;
 		bob.InviteFriend();
 		Assert.Equal(new[] { "fb2" }, Users.userData.invitedFriends);
