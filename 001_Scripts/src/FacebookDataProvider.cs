@@ -120,20 +120,7 @@ public class FacebookDataProvider : GenericDataProvider<FacebookData>
 	/// </summary>
 	public void GetFriends(Action<List<string>> callback, Action<Exception> error)
 	{
-		FB.API("/me/friends", result =>
-		{
-			if (result.Error != null)
-			{
-				error(new Exception(result.Error));
-				return;
-			}
-			List<string> ids = new List<string>();
-			foreach (object friend in (List<object>)result.ResultDictionary["data"])
-			{
-				ids.Add(((Dictionary<string, object>)friend)["id"] as string);
-			}
-			callback(ids);
-		});
+		GetFriends("/me/friends", friends => callback(friends.ConvertAll(friend => friend["id"] as string)), error);
 	}
 
 	/// <summary>
@@ -141,7 +128,12 @@ public class FacebookDataProvider : GenericDataProvider<FacebookData>
 	/// </summary>
 	public void GetInvitableFriends(Action<List<Dictionary<string, object>>> callback, Action<Exception> error)
 	{
-		FB.API("/me/invitable_friends", result =>
+		GetFriends("/me/invitable_friends", callback, error);
+	}
+
+	private void GetFriends(string query, Action<List<Dictionary<string, object>>> callback, Action<Exception> error)
+	{
+		FB.API(query, result =>
 		{
 			if (result.Error != null)
 			{

@@ -1,4 +1,3 @@
-using System;
 using Belvinia.Entities;
 using UnityEngine;
 
@@ -32,10 +31,7 @@ public class ShopScreen : MonoBehaviour
 				data.properties = data.addedValues.ConvertAll<ItemProperty>(added => itemsData.GetItemData(added.item_label).properties);
 				AddEntry(packagePrefab).GetComponent<ShopItemPackageInfoUI>().InitData(data, this);
 			}
-		}, delegate (Exception e)
-		{
-			Debug.LogError(e.ToString());
-		});
+		}, Debug.LogError);
 	}
 
 	private GameObject AddEntry(GameObject prefab)
