@@ -38,7 +38,7 @@ public class FrameScoreHUD : MonoBehaviour
 			balls[i].text = pins == standing ? (firstOfRack ? "X" : "/") : pins.ToString();
 			standing -= pins;
 			firstOfRack = standing == 0;
-			if (standing == 0)
+			if (firstOfRack)
 			{
 				standing = 10;
 			}
