@@ -66,8 +66,10 @@ public class InviteFriendItemUI : MonoBehaviour
 			{
 				Debug.Log("Request sent");
 				RewardCenterScreen.Instance.GetReward();
-				// Invited friends are recorded by Facebook id, as OnFacebookConnected looks them up.
+				// Invited friends are recorded by Facebook id and saved with the profile, where
+				// OnFacebookConnected looks them up in a later session.
 				Singleton<UserDataManager>.Instance.userData.invitedFriends.Add(this.id);
+				Singleton<UserDataManager>.Instance.SaveData(true);
 				Dictionary<string, string> properties = new Dictionary<string, string>
 				{
 					{

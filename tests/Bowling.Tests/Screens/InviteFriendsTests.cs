@@ -61,6 +61,7 @@ public class InviteFriendsTests : ScreenTest
 		TestUsers.CancelDialogs = false;
 		bob.InviteFriend();
 		Assert.Equal(new[] { "fb2" }, Users.userData.invitedFriends);
+		Assert.Equal(new[] { "fb2" }, Get<UserData>(Manager.GetProfile).invitedFriends);
 		Assert.Equal(100u, Users.inventory.items["soft"]);
 
 		SignInToFacebook("fb2");
