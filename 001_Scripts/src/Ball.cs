@@ -122,6 +122,7 @@ public class Ball : BowlingActor
         if (index == -1) { index = name.Length; }
         name = name.Remove(index, name.Length - index);
         mImpactName = GlobalConst.sImpactPath + name;
+        if (Enum.IsDefined(typeof(BallType), name)) { mType = (BallType)Enum.Parse(typeof(BallType), name); }
 		
 		GameObject obj = Instantiate(Resources.Load(GlobalConst.sBallSoundsName)) as GameObject;
 

@@ -8,13 +8,16 @@ using UnityEngine;
 /// </summary>
 public class GameManager : Singleton<GameManager>
 {
+	/// <summary>
+	/// The states of a throw, in their order.
+	/// </summary>
 	public enum State
 	{
+		Throw_HandleNextBall,
 		Throw_BallThrowed,
-		Throw_StopTheBall,
 		Throw_WaitBeforeEnd,
-		Throw_ShowTrowResults,
-		Throw_HandleNextBall
+		Throw_StopTheBall,
+		Throw_ShowTrowResults
 	}
 
 	public Transform World;
@@ -47,7 +50,7 @@ public class GameManager : Singleton<GameManager>
 
 	/// <summary>
 	/// Setting it tells every actor before and after the change. On Throw_ShowTrowResults the pins
-	/// knocked down by the ball are recorded for the player whose turn it is, and the scores are
+	/// that are down are recorded for the player whose turn it is, and the scores are
 	/// refreshed. The arrows show only while the ball waits for the throw; a thrown ball is followed
 	/// to the end of its throw.
 	/// </summary>
@@ -102,9 +105,9 @@ public class GameManager : Singleton<GameManager>
 	}
 
 	/// <summary>
-	/// A throw ends once the ball has stopped, has left the lane (into the gutter) or has rolled for
-	/// the time limit: the ball is stopped, the pins settle and are counted, and the next ball is
-	/// readied, unless the game is over.
+	/// Once the throw's force has acted, the ball rolls into the pins in Throw_WaitBeforeEnd. It is
+	/// stopped once it has stopped, has left the lane (into the gutter) or has rolled for the time
+	/// limit; the pins settle and are counted, and the next ball is readied, unless the game is over.
 	/// </summary>
 	private IEnumerator EndThrow()
 	{
@@ -114,14 +117,13 @@ public class GameManager : Singleton<GameManager>
 		ball.inGutter = false;
 		// The throw's force reaches the ball in the next physics step.
 		yield return null;
+		CurrentState = State.Throw_WaitBeforeEnd;
 		while (body.velocity.magnitude > GlobalConst.sBallStoppedSpeed && !ball.inGutter && Time.time < limit)
 		{
 			yield return null;
 		}
 		CurrentState = State.Throw_StopTheBall;
 		ball.Stop();
-		yield return new WaitForSeconds(GlobalConst.sThrowStepDelay);
-		CurrentState = State.Throw_WaitBeforeEnd;
 		yield return new WaitForSeconds(GlobalConst.sPinsSettleTime);
 		CurrentState = State.Throw_ShowTrowResults;
 		yield return new WaitForSeconds(GlobalConst.sThrowStepDelay);

@@ -29,13 +29,17 @@ public static class GlobalConst
 	public static float sLaneFrictionFactor1 = 400f;
 	public static float sLaneFrictionFactor2 = 800f;
 
-	// A throw ends when the ball is slower than sBallStoppedSpeed, is in the gutter or has rolled
-	// for sThrowTimeLimit seconds; the pins settle for sPinsSettleTime, and the other states of a
-	// throw follow each other sThrowStepDelay apart.
+	// The ball is stopped when it is slower than sBallStoppedSpeed, is in the gutter or has rolled
+	// for sThrowTimeLimit seconds; the pins settle for sPinsSettleTime before they are counted, and
+	// the next ball follows the results sThrowStepDelay later.
 	public static float sBallStoppedSpeed = 0.1f;
 	public static float sThrowTimeLimit = 8f;
 	public static float sPinsSettleTime = 2f;
 	public static float sThrowStepDelay = 1f;
+	// At the count a pin is down when its up axis has tilted past sPinDownAngle degrees or it has
+	// moved sPinDownDistance off its spot.
+	public static float sPinDownAngle = 10f;
+	public static float sPinDownDistance = 0.1f;
 
 	// Sound volumes
 	public static float sIceBallImpactSoundVolume = 0.6f;

@@ -14,12 +14,14 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Invocation> invocations = new List<Invocation>();
+		internal static readonly List<Object> destroyAtEndOfFrame = new List<Object>();
 		// The number of the frame that runs or ran last; what waits for "the next frame" waits for
 		// frame + 1.
 		internal static int frame;
 
 		// One frame in Unity's order: pending Starts, FixedUpdate and the physics step, Update,
-		// coroutines, Invoke timers, tweens, LateUpdate; then Time.time advances by deltaTime.
+		// coroutines, Invoke timers, tweens, LateUpdate, the objects destroyed in the frame; then
+		// Time.time advances by deltaTime.
 		public static void RunFrame(float deltaTime = 1f / 60f)
 		{
 			frame++;
@@ -42,6 +44,13 @@ namespace UnityEngine
 			RunInvocations();
 			DG.Tweening.DOTween.Step(deltaTime);
 			Call("LateUpdate");
+			// What OnDestroy destroys goes too.
+			while (destroyAtEndOfFrame.Count > 0)
+			{
+				Object obj = destroyAtEndOfFrame[0];
+				destroyAtEndOfFrame.RemoveAt(0);
+				Object.DestroyNow(obj);
+			}
 			Input.pressedKey = null;
 			Input.mouseHeldBefore = Input.mouseHeld;
 			Time.now += deltaTime;
@@ -68,7 +77,7 @@ namespace UnityEngine
 			{
 				if (!gameObject.destroyed && ReferenceEquals(gameObject.transform.parent, null) && !gameObject.InAsset())
 				{
-					Object.Destroy(gameObject);
+					Object.DestroyNow(gameObject);
 				}
 			}
 			foreach (GameObject gameObject in objects)
@@ -84,6 +93,7 @@ namespace UnityEngine
 				}
 			}
 			objects.Clear();
+			destroyAtEndOfFrame.Clear();
 			Resources.registered.Clear();
 			coroutines.Clear();
 			invocations.Clear();

@@ -40,6 +40,11 @@ namespace UnityEngine
 			get { return new Vector3(1f, 1f, 1f); }
 		}
 
+		public static Vector3 up
+		{
+			get { return new Vector3(0f, 1f, 0f); }
+		}
+
 		public float sqrMagnitude
 		{
 			get { return x * x + y * y + z * z; }
@@ -62,6 +67,18 @@ namespace UnityEngine
 		public static float Distance(Vector3 a, Vector3 b)
 		{
 			return (a - b).magnitude;
+		}
+
+		// The angle between the two directions, in degrees.
+		public static float Angle(Vector3 from, Vector3 to)
+		{
+			float lengths = from.magnitude * to.magnitude;
+			if (lengths < 1e-10f)
+			{
+				return 0f;
+			}
+			float cos = (from.x * to.x + from.y * to.y + from.z * to.z) / lengths;
+			return (float)(Math.Acos(Math.Clamp(cos, -1f, 1f)) * 180.0 / Math.PI);
 		}
 
 		public static Vector3 operator +(Vector3 a, Vector3 b)

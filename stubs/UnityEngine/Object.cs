@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (host program): UnityEngine.Object with Unity's null semantics for
-// destroyed objects, Instantiate (hierarchy cloning that re-points inner references), Destroy and
-// FindObjectOfType.
+// destroyed objects, Instantiate (hierarchy cloning that re-points inner references), Destroy (at
+// the end of the frame) and FindObjectOfType.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -102,7 +102,17 @@ namespace UnityEngine
 			return (T)Clone(original, false, Vector3.zero, Quaternion.identity);
 		}
 
+		// As in Unity, the object is destroyed at the end of the frame (Host.RunFrame): it stays
+		// usable until then, and its OnDestroy runs then.
 		public static void Destroy(Object obj)
+		{
+			if (!IsNull(obj) && !Host.destroyAtEndOfFrame.Contains(obj))
+			{
+				Host.destroyAtEndOfFrame.Add(obj);
+			}
+		}
+
+		internal static void DestroyNow(Object obj)
 		{
 			if (IsNull(obj))
 			{

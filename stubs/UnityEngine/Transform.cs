@@ -38,6 +38,12 @@ namespace UnityEngine
 			set { localRotation = IsRoot ? value : parentTransform.rotation.Inverse() * value; }
 		}
 
+		// The object's up axis in world space.
+		public Vector3 up
+		{
+			get { return rotation * Vector3.up; }
+		}
+
 		public int childCount
 		{
 			get { return children.Count; }

@@ -6,11 +6,13 @@ public class BallTests
 	[Fact]
 	public void ThrownBall_RollsSteersAndPushesPins_FloorAndGutterContacts()
 	{
-		GameManager gm = Scene.Game();
+		GameManager gm = Scene.Game("Thunder");
+		UserDataManager.Instance.userData.currentBowlId = "ball_thunder";
 		Pin pin = Scene.Pin();
 		GameObject floor = Scene.Layer(GlobalConst.sFloorLayer);
-		// Readied at the origin, the ball falls until the floor holds it.
+		// Readied at the origin, the ball falls until the floor holds it. Its prefab names its type.
 		Ball ball = Scene.Play(gm);
+		Assert.Equal(BallType.Thunder, ball.BallType);
 		AudioSource[] sounds = ball.BallSounds.GetComponentsInChildren<AudioSource>();
 		Rigidbody body = ball.GetComponent<Rigidbody>();
 		ball.gameObject.SendMessage("OnCollisionEnter", new Collision(floor, new ContactPoint[0]));

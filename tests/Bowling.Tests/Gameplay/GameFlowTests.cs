@@ -32,7 +32,9 @@ public class GameFlowTests : BackendTest
 		List<ContactPoint> pins = new List<ContactPoint>();
 		for (int i = 0; i < 10; i++)
 		{
-			pins.Add(new ContactPoint(new Vector3(0, 0, -1), Scene.Pin().GetComponent<Collider>()));
+			Pin pin = Scene.Pin();
+			pin.transform.position = new Vector3(0, 0, 18);
+			pins.Add(new ContactPoint(new Vector3(0, 0, -1), pin.GetComponent<Collider>()));
 		}
 		Ball ball = Scene.Play(gm);
 		Rigidbody body = ball.GetComponent<Rigidbody>();
@@ -51,7 +53,12 @@ public class GameFlowTests : BackendTest
 			{
 				ball.gameObject.SendMessage("OnCollisionEnter", new Collision(Scene.Layer(GlobalConst.sGutterLayer), new ContactPoint[0]));
 			}
-			RunUntil(gm, GameManager.State.Throw_WaitBeforeEnd);
+			// The rolling ball meets the pins.
+			while (down > 0 && ball.transform.position.z < 18)
+			{
+				Host.RunFrame(0.1f);
+			}
+			Assert.Equal(GameManager.State.Throw_WaitBeforeEnd, gm.CurrentState);
 			if (down > 0)
 			{
 				ball.gameObject.SendMessage("OnCollisionEnter", new Collision(pins[0].otherCollider.gameObject, pins.GetRange(0, down).ToArray()));
@@ -65,5 +72,41 @@ public class GameFlowTests : BackendTest
 		// No further throw is taken.
 		Swipe(gm);
 		Assert.Equal(GameManager.State.Throw_ShowTrowResults, gm.CurrentState);
+	}
+
+	[Fact]
+	public void PinsTippedOrMovedOffTheirSpots_CountAsDown_TurnedOnTheSpotNot()
+	{
+		GameManager gm = Scene.Game();
+		Pin tipped = Scene.Pin();
+		Pin moved = Scene.Pin();
+		Pin turned = Scene.Pin();
+		Scene.Play(gm);
+		tipped.transform.rotation = Quaternion.Euler(30, 0, 0);
+		moved.transform.position = new Vector3(0.3f, 0, 0);
+		turned.transform.rotation = Quaternion.Euler(0, 90, 0);
+		gm.CurrentState = GameManager.State.Throw_ShowTrowResults;
+		Assert.Equal(2, gm.CurrentGame.PinsDownInRack(true));
+	}
+
+	[Fact]
+	public void SplitBall_IsGoneWithItsShadowWhenTheNextBallIsReadied()
+	{
+		GameManager gm = Scene.Game();
+		Ball ball = Scene.Play(gm);
+		ball.prepareForSplit = true;
+		Swipe(gm);
+		RunUntil(gm, GameManager.State.Throw_StopTheBall);
+		Ball copy = ball.splitBall;
+		Assert.True(copy);
+		// The ball, the copy and their shadows.
+		Assert.Equal(4, gm.BallOrigin.childCount);
+
+		RunUntil(gm, GameManager.State.Throw_HandleNextBall);
+		Host.RunFrame();
+		Assert.False(copy);
+		Assert.Equal(2, gm.BallOrigin.childCount);
+		Swipe(gm);
+		Assert.Equal(GameManager.State.Throw_BallThrowed, gm.CurrentState);
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 // Builds the gameplay scene's objects as the scene and its prefabs would wire them.
 static class Scene
 {
-	public static GameManager Game()
+	public static GameManager Game(string ballName = "Normal")
 	{
 		Host.Reset();
 		Belvinia.Services.Backend.Reset();
@@ -17,13 +17,14 @@ static class Scene
 		gm.BallOrigin = new GameObject("BallOrigin").transform;
 		gm.BallOrigin.position = new Vector3(0, 0.2f, 0);
 		new GameObject("BallManager").AddComponent<BallManager>();
-		// The prefabs of the player's ball (the items config's first, "Normal"), its sounds and its shadow.
+		// The prefabs of the player's ball (by default the items config's first, "Normal"), its sounds
+		// and its shadow.
 		Prefab(GlobalConst.sBallSoundsName).AddComponent<BallSounds>();
 		foreach (string sound in new[] { "Floor", "Roll", "Pin" })
 		{
 			Host.RegisterResource(GlobalConst.sBallSfxPath + sound, new AudioClip());
 		}
-		GameObject ball = Prefab(GlobalConst.sBallPrefix + "Normal");
+		GameObject ball = Prefab(GlobalConst.sBallPrefix + ballName);
 		ball.AddComponent<Rigidbody>();
 		ball.AddComponent<Collider>();
 		ball.AddComponent<PhotonView>();

@@ -87,6 +87,7 @@ public class IAPStoreTests : ScreenTest
 		Assert.False(popups.loadingPopup.activeSelf);
 
 		screen.ShowCash();
+		Host.RunFrame();
 		Assert.False(screen.tabs[0].selected.activeSelf);
 		IAPItemInfoUI cash = Assert.Single(screen.itemsContent.GetComponentsInChildren<IAPItemInfoUI>());
 		Assert.Equal("$1.99", cash.priceText.text);
