@@ -94,13 +94,12 @@ namespace Belvinia.Entities
 		}
 
         /// <summary>
-        /// Calls properties.ToDictionary directly, so properties must not be null here; CreateEmpty
-        /// gives a record that meets this.
+        /// A record without properties writes a null "properties" entry, or none when skipNulls.
         /// </summary>
         public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
         {
 			var res = base.ToDictionary(skipNulls);
-			AddValueToDictionary("properties", properties.ToDictionary(skipNulls), skipNulls, ref res);
+			AddValueToDictionary("properties", properties?.ToDictionary(skipNulls), skipNulls, ref res);
 
 			return res;
         }
@@ -121,8 +120,8 @@ namespace Belvinia.Entities
 
 			/// <summary>
 			/// Each progress value is converted to UInt32 one by one and cached. A value that
-			/// cannot be cast is logged and skipped, so it is missing from the result rather than
-			/// failing the whole read.
+			/// cannot be cast or converted (negative, non-numeric) is logged and skipped, so it is
+			/// missing from the result rather than failing the whole read.
 			/// </summary>
 			public ProgressCollection progress
 			{
@@ -146,7 +145,7 @@ namespace Belvinia.Entities
 								UInt32 prog = Convert.ToUInt32(pair.Value);
 								this.progressInstance[pair.Key] = prog;
 							}
-							catch (InvalidCastException)
+							catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
 							{
 								Log.Debug(String.Format("Could not convert object {0} to uint.", pair.Value.ToString()));
 

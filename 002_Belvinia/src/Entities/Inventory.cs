@@ -97,13 +97,13 @@ namespace Belvinia.Entities
 		}
 
         /// <summary>
-        /// properties must not be null here. The nested dictionary is always built with skipNulls
-        /// false, while skipNulls still decides whether the outer "properties" entry is written.
+        /// The nested dictionary is always built with skipNulls false, while skipNulls still decides
+        /// whether the outer "properties" entry is written, also when properties is null.
         /// </summary>
         public override Dictionary<string, object> ToDictionary(bool skipNulls = false)
         {
 			var res = base.ToDictionary(skipNulls);
-			AddValueToDictionary("properties", properties.ToDictionary(false), skipNulls, ref res);
+			AddValueToDictionary("properties", properties?.ToDictionary(false), skipNulls, ref res);
 
 			return res;
         }
@@ -176,8 +176,8 @@ namespace Belvinia.Entities
 			public ItemsCollection(SerializationInfo info, StreamingContext context) : base(info, context) {}
 
 			/// <summary>
-			/// Returns null for null input. Entries whose value cannot be cast to UInt32 are logged
-			/// and left out.
+			/// Returns null for null input. Entries whose value cannot be cast or converted to UInt32
+			/// (negative, non-numeric) are logged and left out.
 			/// </summary>
 			public static ItemsCollection FromDict(IDictionary<string, object> d)
 			{
@@ -196,7 +196,7 @@ namespace Belvinia.Entities
 							UInt32 amount = Convert.ToUInt32(pair.Value);
 							result[pair.Key] = amount;
 						}
-						catch (InvalidCastException)
+						catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
 						{
 							Log.Debug(String.Format("Can't cast {0} to uint(key: {1}).", pair.Value.ToString(), pair.Key));
 						}

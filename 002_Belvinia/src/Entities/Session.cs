@@ -76,9 +76,7 @@ namespace Belvinia.Entities
 			{
 				if(properties == null)
 					return null;
-				// The indexer throws KeyNotFoundException when properties exists but has no
-				// "access_token".
-				return properties["access_token"] as string;
+				return properties.ContainsKey("access_token") ? properties["access_token"] as string : null;
 			}
 			set
 			{
@@ -101,7 +99,7 @@ namespace Belvinia.Entities
 				// provider, throws.
 				if(ProviderName != "twitter")
 					throw new InvalidSDKUsageException("Twitter specific property");
-				return properties["access_token_secret"] as string;
+				return properties.ContainsKey("access_token_secret") ? properties["access_token_secret"] as string : null;
 			}
 			set
 			{

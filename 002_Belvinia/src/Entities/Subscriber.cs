@@ -47,9 +47,9 @@ namespace Belvinia.Entities
             {
                 Dictionary<string, string> pushProperties;
                 object pushPropertiesObject = null;
-                // A missing key returns null without writing anything, so ToDictionary keeps the
-                // field absent or null.
-                if (dataRepresentation.ContainsKey("push_properties"))
+                // A missing or null entry returns null without writing anything, so ToDictionary
+                // keeps the field absent or null.
+                if (dataRepresentation.ContainsKey("push_properties") && dataRepresentation["push_properties"] != null)
                 {
                     pushPropertiesObject = dataRepresentation["push_properties"];
                 }
@@ -65,11 +65,10 @@ namespace Belvinia.Entities
                 else if (pushPropertiesObject is Dictionary<string, object>)
                 {
                     pushProperties = new Dictionary<string, string>();
-                    // Each value is turned into text with ToString; a null value here throws
-                    // NullReferenceException.
+                    // Each value is turned into text with ToString; a null value stays null.
                     foreach (KeyValuePair<string, object> pair in (pushPropertiesObject as Dictionary<string, object>))
                     {
-                        pushProperties[pair.Key] = pair.Value.ToString();
+                        pushProperties[pair.Key] = pair.Value?.ToString();
                     }
                 }
                 else

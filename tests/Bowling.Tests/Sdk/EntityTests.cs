@@ -24,9 +24,10 @@ public class EntityTests
 	[Fact]
 	public void AchievementProgress_ConvertsValues_SkipsUncastable()
 	{
-		var p = Rec<AchievementProgress>("{\"properties\":{\"progress\":{\"a\":5,\"b\":\"7\",\"c\":{}}}}").Progress;
+		var p = Rec<AchievementProgress>("{\"properties\":{\"progress\":{\"a\":5,\"b\":\"7\",\"c\":{},\"d\":-1,\"e\":\"x\"}}}").Progress;
 		Assert.Equal(new Dictionary<string, uint> { { "a", 5 }, { "b", 7 } }, p);
 		Assert.Null(Rec<AchievementProgress>("{}").Progress);
+		Assert.Null(new AchievementProgress().ToDictionary()["properties"]);
 	}
 
 	[Fact]
@@ -36,6 +37,7 @@ public class EntityTests
 		Assert.Equal(new Dictionary<string, uint> { { "ball", 2 }, { "pin", 3 } }, items);
 		Assert.Null(Rec<Inventory>("{\"properties\":{}}").Items);
 		Assert.Null(Rec<Inventory>("{}").Items);
+		Assert.DoesNotContain("properties", new Inventory().ToJSONSkipNulls());
 	}
 
 	[Fact]
@@ -89,6 +91,8 @@ public class EntityTests
 		Assert.False(s.ToDictionary().ContainsKey("properties"));
 		s.properties["oauth_provider_name"] = "facebook";
 		Assert.Throws<InvalidSDKUsageException>(() => s.TokenSecret);
+		var twitter = Rec<Session>("{\"properties\":{\"oauth_provider_name\":\"twitter\"}}");
+		Assert.True(twitter.AccessToken == null && twitter.TokenSecret == null);
 		var none = new Session();
 		Assert.Null(none.AccessToken);
 		none.AccessToken = "n";
@@ -102,6 +106,7 @@ public class EntityTests
 			Rec<Subscriber>("{\"push_properties\":{\"a\":1,\"b\":\"x\"}}").push_properties);
 		Assert.Empty(Rec<Subscriber>("{\"push_properties\":5}").push_properties);
 		Assert.Null(Rec<Subscriber>("{}").push_properties);
+		Assert.Null(Rec<Subscriber>("{\"push_properties\":{\"a\":null}}").push_properties["a"]);
 	}
 
 	[Fact]
