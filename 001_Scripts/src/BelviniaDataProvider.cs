@@ -22,10 +22,10 @@ BelviniaData, new()
         UtilsService.Instance.GetTime(callback, error);
     }
 
-    private LoginData GetBelviniaLogin(string name)
+    private LoginData GetBelviniaLogin(string name, string password)
     {
         var autoEmail = name.Replace(".", "_") + "@selrolor.example";
-        var loginData = new LoginData { email_address = autoEmail, password = autoEmail };
+        var loginData = new LoginData { email_address = autoEmail, password = password };
         return loginData;
     }
 
@@ -48,7 +48,7 @@ BelviniaData, new()
             return;
         }
 
-        var loginData = GetBelviniaLogin(name);
+        var loginData = GetBelviniaLogin(name, password);
 
         Action login = null;
         login = delegate ()
@@ -451,7 +451,7 @@ BelviniaData, new()
         p.SetKeyValueProperty("ladders", AdaptLadderDataSaver(ladders));
         if (string.IsNullOrEmpty(p.id))
         {
-            ProfilesService.Instance.Create<Profile>(new TemplatedProfile { profile_template = "PT_NEWUSER", name = "User_" + UnityEngine.Random.Range(0, 100000) }, (Profile newProfile) =>
+            ProfilesService.Instance.Create<Profile>(new TemplatedProfile { profile_template = "PT_NEWUSER", name = "User_" + UnityEngine.Random.Range(0, 100000), properties = p.properties }, (Profile newProfile) =>
             {
                 profileData.id = newProfile.id;
                 callback();
@@ -519,6 +519,10 @@ BelviniaData, new()
                 {
                     fh.DownloadContent(checkFinish, error);
                 }
+                if (fhList.Length == 0)
+                {
+                    checkFinish();
+                }
             }, error);
     }
 
@@ -530,7 +534,6 @@ BelviniaData, new()
         if (!isLoggedIn)
         {
             error(new Exception("Login Before"));
-            callback(null);
             return;
         }
         var criteria = new Criteria();

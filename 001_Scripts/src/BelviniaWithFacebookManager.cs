@@ -101,6 +101,12 @@ public class BelviniaWithFacebookManager : Singleton<BelviniaWithFacebookManager
 				}
 			}
 
+			// Without rewards there is nothing to look up: the empty array is the answer.
+			if(ret.Count == 0)
+			{
+				callback(ret.ToArray());
+				return;
+			}
 			List<string> leaderboardIds = new List<string>();
 			foreach(LeaderboardReward reward in ret)
 			{
@@ -369,7 +375,7 @@ public class BelviniaWithFacebookManager : Singleton<BelviniaWithFacebookManager
 						callback(data);
 					});
 				}
-			}, null);
+			}, error);
 		}, error);
 	}
 

@@ -32,7 +32,7 @@ public class HourlyRewardManager
                 onFinish();
             }, delegate (Exception e)
             {
-                if (e.ToString().Contains("400"))
+                if (e is Belvinia.BaseException && ((Belvinia.BaseException)e).Status == 400)
                     onFinish();
                 else if (callback != null)
                     callback(e);

@@ -294,6 +294,7 @@ public class IAPStoreScreen : MonoBehaviour
 			Singleton<SceneManagerController>.Instance.LoadPreviousScene();
 			Singleton<InAppManager>.Instance.OnPurchaseFinished -= new Action<string, string>(PurchaseFinished);
 			Singleton<InAppManager>.Instance.OnQueryInventoryFinished -= new Action(QueryInventoryFinished);
+			Singleton<InAppManager>.Instance.OnQueryInventoryFailed -= new Action<string>(QueryInventoryFailed);
 		});
 		BackButtonManager.Instance.PopBackAction();
 	}

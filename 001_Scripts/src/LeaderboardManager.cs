@@ -461,7 +461,7 @@ public class BelviniaLeaderboardManager<DATA> where DATA : BelviniaData, new()
 					}
 					if(callback != null)
 						callback(boardScores.ToArray(), null);
-				}, onFail, additionalParams);
+				}, onFail, limit, offset, additionalParams);
 	}
 
 	/// <summary>
@@ -524,8 +524,7 @@ public class BelviniaLeaderboardManager<DATA> where DATA : BelviniaData, new()
 	/// <param name="errorCallback">Delegate which called when score is processing failed</param>
 	public void SubmitScoreByLeaderboardName(string leaderboardName, string profileID, int value, System.Action<Score> callback, System.Action<Exception> errorCallback)
 	{
-		// If the name lookup fails, the error is only logged. Neither callback nor errorCallback
-		// is invoked in that case.
+		// If the name lookup fails, the error is logged and handed to errorCallback.
 		GetLeaderboard(leaderboardName, (l, e) =>
 		{
 			if(l != null)
@@ -533,6 +532,8 @@ public class BelviniaLeaderboardManager<DATA> where DATA : BelviniaData, new()
 			else if(e != null)
 			{
 				Debug.LogError(e);
+				if(errorCallback != null)
+					errorCallback(e);
 			}
 		});
 	}

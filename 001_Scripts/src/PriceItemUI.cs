@@ -58,7 +58,12 @@ public class PriceItemUI : MonoBehaviour
 				Singleton<UserDataManager>.Instance.SaveData(true);
 				PopupManager.Instance.HideLoadingPopup();
 				shopScreen.UpdateAll();
-			}, Failed);
+			}, e =>
+			{
+				// The grant failed, so the currency paid is given back.
+				inventory.AddItem(new ItemsCollection { { currency, amount } }, GlobalConst.sShopSceneName, () => Singleton<UserDataManager>.Instance.SaveData(true), Failed);
+				Failed(e);
+			});
 		}, Failed);
 	}
 

@@ -65,6 +65,8 @@ public class SaveStreakInfoUI : MonoBehaviour
 				(e) =>
 				{
 					Debug.Log(e);
+					PopupManager.Instance.HideLoadingPopup();
+					PopupManager.Instance.ShowMessagePopup(false, Localization.Localize("POPUP_BELVINIA_CONNECTION_FAIL_TITLE"), e.Message);
 				}
 			);
 		}

@@ -76,7 +76,7 @@ public class ShopItemPackageInfoUI : MonoBehaviour
 			Text amountText = spawnedObjects[0].amountText;
 			// Moved under the amount text and placed 15 units above it.
 			this.previousAmount.transform.SetParent(amountText.transform);
-			this.previousAmount.rectTransform.anchoredPosition = new Vector2(0, amountText.rectTransform.anchoredPosition.y + 15);
+			this.previousAmount.rectTransform.anchoredPosition = new Vector2(0, 15);
 		}
         spawnedObjects.Clear();
         StartCoroutine(SetBodySize());
@@ -148,7 +148,7 @@ public class ShopItemPackageInfoUI : MonoBehaviour
 			() =>
 			{
 				Singleton<UserDataManager>.Instance.SaveData(true);
-				GrantPackageItems();
+				GrantPackageItems(key, value);
 			},
 			(ex) =>
 			{
@@ -159,7 +159,7 @@ public class ShopItemPackageInfoUI : MonoBehaviour
 		);
 	}
 
-	private void GrantPackageItems()
+	private void GrantPackageItems(string paidKey, uint paidValue)
 	{
 		ItemsCollection itemsCollection = new ItemsCollection();
 		for (int index = 0; index < itemPackage.addedValues.Count; index++)
@@ -180,6 +180,9 @@ public class ShopItemPackageInfoUI : MonoBehaviour
 			{
 				Debug.LogError(ex.ToString());
 
+				// The grant failed, so the currency paid in OnBuyClick is given back.
+				Singleton<UserDataManager>.Instance.inventory.AddItem(new ItemsCollection { { paidKey, paidValue } }, GlobalConst.sShopSceneName,
+					() => Singleton<UserDataManager>.Instance.SaveData(true), refundError => Debug.LogError(refundError.ToString()));
 				PopupManager.Instance.HideLoadingPopup();
 			}
 		);

@@ -144,10 +144,11 @@ namespace Belvinia.Services
 
 		public static LeagueService Instance => instance ??= new LeagueService();
 
-		// The season's scores of the profile's league, ranked; additionalParams are not read.
-		public void ViewLeagueScores<TProfile>(string profileId, string applicationId, Action<Score<TProfile>[]> callback, Action<Exception> error, IEnumerable<string> additionalParams) where TProfile : AbstractProfile, new()
+		// The season's scores of the profile's league, ranked, from offset on, at most limit of them
+		// (0: all); additionalParams are not read.
+		public void ViewLeagueScores<TProfile>(string profileId, string applicationId, Action<Score<TProfile>[]> callback, Action<Exception> error, uint limit, uint offset, IEnumerable<string> additionalParams) where TProfile : AbstractProfile, new()
 		{
-			Backend.Answer(() => ScoresService.Page<TProfile>(Ranked(League(profileId).name, applicationId), 0, 0), callback, error);
+			Backend.Answer(() => ScoresService.Page<TProfile>(Ranked(League(profileId).name, applicationId), limit, offset), callback, error);
 		}
 
 		// Keeps the profile's best score of the season.

@@ -11,12 +11,15 @@ using static Belvinia.Entities.Inventory;
 public class BackendErrorTests : BackendTest
 {
 	[Fact]
-	public void DeviceSignIn_EmailTakenWithAnotherPassword_Refused()
+	public void DeviceSignIn_EmailTakenWithAnotherPassword_RefusedUnlessThatPasswordIsGiven()
 	{
-		Backend.AddAccount(GetUniqueId.GetDeviceUniqueId().Replace(".", "_") + "2@selrolor.example", "another");
+		string name = GetUniqueId.GetDeviceUniqueId() + "2";
+		string taken = Backend.AddAccount(name.Replace(".", "_") + "@selrolor.example", "another");
 		Assert.IsType<InvalidArgumentException>(Error(e => Manager.Login(null, e)));
 		Assert.Null(Account);
 		Assert.False(Manager.isConnected);
+		Do((c, e) => Provider.Login(name, "another", c, e));
+		Assert.Equal(taken, Account);
 	}
 
 	[Fact]
@@ -65,6 +68,7 @@ public class BackendErrorTests : BackendTest
 	{
 		UserData me = SignIn();
 		Error(e => Manager.GetAllScores(me, new List<string> { "missing" }, scores => Assert.Fail("answered"), e));
+		Error(e => Boards.SubmitScoreByLeaderboardName("missing", me.id, 5, score => Assert.Fail("answered"), e));
 	}
 
 	[Fact]

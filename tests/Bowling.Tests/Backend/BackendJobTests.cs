@@ -146,6 +146,7 @@ public class BackendJobTests : BackendTest
 	public void LeaderboardRewards_FromMessages_Claimed()
 	{
 		UserData me = SignIn();
+		Assert.Empty(Get<LeaderboardReward[]>(Manager.GetLeaderboardRewards));
 		Boards.CreateLeaderboard("weekly", false, false, Assert.Null);
 		string weekly = Answer<Leaderboard>(c => Boards.GetLeaderboard("weekly", c)).id;
 		Backend.SendMessage(me.id, new Message { body = "LeaderboardReward", properties = new Dictionary<string, object> { { "leaderboard_id", weekly }, { "rank", 2 }, { "items", new Dictionary<string, object> { { "coins", 50 } } } } });
@@ -203,8 +204,9 @@ public class BackendJobTests : BackendTest
 		Backend.AddResource(new Item { label = "ball" });
 		Backend.AddResource(new Currency { label = "coins" });
 		Backend.AddResource(new ItemPackage { label = "starter" });
-		Backend.AddFile("settings", "{\"lanes\":3}");
 		SignIn();
+		Assert.Empty(Get<FileHandler[]>(Provider.GetSettings));
+		Backend.AddFile("settings", "{\"lanes\":3}");
 		Do((c, e) => Provider.AddItem(new ItemsCollection { { "coins", 100 }, { "gems", 3 } }, c, e));
 		Do((c, e) => Provider.AddItem("pin", 2, c, e));
 		Do((c, e) => Provider.RemoveItem(new ItemsCollection { { "gems", 1 } }, c, e));

@@ -100,6 +100,14 @@ public class LadderTests : ScreenTest
 		Assert.True(popups.messagePopup.activeSelf);
 		Assert.Equal(1, Users.userData.BMFreeStartCounter);
 
+		popups.OnOkButton();
+		Users.inventory.items["hard"] = 20; // spent elsewhere: the backend holds none
+		panel.OnPaidFreshStartButton();
+		Assert.False(popups.loadingPopup.activeSelf);
+		Assert.Equal("Connection failed", popups.messageTitle.text);
+		Assert.Equal(1, Users.userData.BMFreeStartCounter);
+		Users.inventory.items["hard"] = 0;
+
 		Do((c, e) => Users.inventory.AddItem(new ItemsCollection { { "hard", 20 } }, "test", c, e));
 		panel.OnPaidFreshStartButton();
 		Assert.Equal(0u, Users.inventory.hardCurrency);

@@ -136,5 +136,10 @@ public class IAPStoreTests : ScreenTest
 		popups.OnOkButton();
 		Frames(0.5f);
 		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+
+		Billing.Connected = false;
+		InAppManager.Instance.gameObject.SetActive(true);
+		Host.RunFrame();
+		Assert.False(popups.messagePopup.activeSelf);
 	}
 }

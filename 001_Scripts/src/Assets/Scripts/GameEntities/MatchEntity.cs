@@ -85,6 +85,7 @@ namespace Assets.Scripts.GameEntities
         {
             get
             {
+                if(string.IsNullOrEmpty(mAiSwithedGamePlayerNameBeforeTakeOver)){return string.Empty;}
                 string firstWord = string.Empty;
                 string[] words = mAiSwithedGamePlayerNameBeforeTakeOver.Split(' ');
 
