@@ -664,8 +664,7 @@ public class Ball : BowlingActor
 		
 		ParticleSystem[] pss = GetComponentsInChildren<ParticleSystem>();
 		if((bool)pss[0]) { pss[0].Clear(true);}
-		if(pss.Length >= 2) {pss[1].Clear(true);}
-		for(int i = 2; i < pss.Length; i++) {pss[i].Clear(true);}
+		for(int i = 1; i < pss.Length; i++) {pss[i].Clear(true);}
 		
 	}
 }
