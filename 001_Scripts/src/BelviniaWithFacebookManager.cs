@@ -156,7 +156,7 @@ public class BelviniaWithFacebookManager : Singleton<BelviniaWithFacebookManager
 	public void ClaimLeaderboardRewards(string[] messageIds, Action callback, Action<Exception> error)
 	{
 		// Callback fires only once every claim has succeeded. Each failure calls error separately,
-		// so error can run several times. An empty array never reaches callback.
+		// so error can run several times. An empty array calls back at once.
 		int claimedQu = 0;
 		Action claimFinish = () =>
 		{
@@ -174,6 +174,10 @@ public class BelviniaWithFacebookManager : Singleton<BelviniaWithFacebookManager
 				 Debug.Log(e);
 				 error(e);
 			 });
+		}
+		if(messageIds.Length == 0)
+		{
+			callback();
 		}
 	}
 	public void GetAwaitingMessages(Action callback, Action<Exception> error)

@@ -147,6 +147,7 @@ public class BackendJobTests : BackendTest
 	{
 		UserData me = SignIn();
 		Assert.Empty(Get<LeaderboardReward[]>(Manager.GetLeaderboardRewards));
+		Do((c, e) => Manager.ClaimLeaderboardRewards(new string[0], c, e));
 		Boards.CreateLeaderboard("weekly", false, false, Assert.Null);
 		string weekly = Answer<Leaderboard>(c => Boards.GetLeaderboard("weekly", c)).id;
 		Backend.SendMessage(me.id, new Message { body = "LeaderboardReward", properties = new Dictionary<string, object> { { "leaderboard_id", weekly }, { "rank", 2 }, { "items", new Dictionary<string, object> { { "coins", 50 } } } } });
