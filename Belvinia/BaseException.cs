@@ -50,8 +50,7 @@ namespace Belvinia
 		{
 			try
 			{
-				object jsonObject = JSONConverter.ToObject(body);
-				Dictionary<string, object> jsonData = jsonObject as Dictionary<string, object>;
+				Dictionary<string, object> jsonData = JSONConverter.ToObject(body) as Dictionary<string, object>;
 				Dictionary<string, object> error = jsonData["error"] as Dictionary<string, object>;
 				return FromDictionary(error);
 			}
@@ -83,8 +82,7 @@ namespace Belvinia
 		{
 			try
 			{
-				object jsonObject = JSONConverter.ToObject(body);
-				Dictionary<string, object> jsonData = jsonObject as Dictionary<string, object>;
+				Dictionary<string, object> jsonData = JSONConverter.ToObject(body) as Dictionary<string, object>;
 				return FromDictionary(jsonData);
 			}
 			catch (Exception ex)

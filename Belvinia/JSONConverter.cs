@@ -33,8 +33,7 @@ namespace Belvinia
             try
             {
                 var parser = new JsonParser(jsonString);
-                var answer = parser.Decode();
-                return answer;
+                return parser.Decode();
             }
             catch (Exception ex)
             {

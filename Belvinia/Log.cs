@@ -33,8 +33,7 @@ namespace Belvinia
         {
             if (Settings.IsLogEnabled)
             {
-                string formattedMessage = _format(format, args);
-                UnityEngine.Debug.Log(formattedMessage);
+                UnityEngine.Debug.Log(_format(format, args));
             }
         }
 
@@ -42,8 +41,7 @@ namespace Belvinia
         {
             if (Settings.IsLogEnabled)
             {
-                string formattedMessage = _format(format, args);
-                UnityEngine.Debug.LogWarning(formattedMessage);
+                UnityEngine.Debug.LogWarning(_format(format, args));
             }
         }
 
@@ -51,8 +49,7 @@ namespace Belvinia
         {
             if (Settings.IsLogEnabled)
             {
-                string formattedMessage = _format(format, args);
-                UnityEngine.Debug.LogError(formattedMessage);
+                UnityEngine.Debug.LogError(_format(format, args));
             }
         }
 

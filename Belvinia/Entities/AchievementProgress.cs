@@ -142,8 +142,7 @@ namespace Belvinia.Entities
 							{
 								// Convert.ToUInt32 accepts numbers held as long, double or string,
 								// e.g. 5L or "5" both give 5.
-								UInt32 prog = Convert.ToUInt32(pair.Value);
-								this.progressInstance[pair.Key] = prog;
+								this.progressInstance[pair.Key] = Convert.ToUInt32(pair.Value);
 							}
 							catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
 							{

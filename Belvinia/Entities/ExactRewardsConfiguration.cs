@@ -54,8 +54,7 @@ namespace Belvinia.Entities
 				// Converts once; the setter writes the converted list back under "rewards".
 				if(rewardsInstance == null)
 				{
-					List<ExactReward> convertedRewards = convertToList<ExactReward>("rewards");
-					rewards = convertedRewards;
+					rewards = convertToList<ExactReward>("rewards");
 				}
 				return rewardsInstance; 
 			}
@@ -82,8 +81,7 @@ namespace Belvinia.Entities
 				rewards_temp = new List<object>();
 				for(int i = 0; i < rewards.Count; i++)
 				{
-					ExactReward item = rewards[i];
-					rewards_temp.Add(item.ToDictionary(skipNulls));
+					rewards_temp.Add(rewards[i].ToDictionary(skipNulls));
 				}
 			}
 

@@ -16,8 +16,7 @@ namespace Belvinia.Entities
         {
             get
             {
-                Dictionary<string, object> res = getAsDict("properties");
-                return res;
+                return getAsDict("properties");
             }
             set
             {

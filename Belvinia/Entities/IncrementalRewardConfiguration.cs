@@ -17,11 +17,9 @@ namespace Belvinia.Entities
 			{
 				if(itemsInstance == null)
 				{
-					Dictionary<string, object> itemsDict = getAsDict("items");
-
 					// FromDict gets null when "items" is absent, and the result is cached and
 					// stored back through the setter.
-					items = Inventory.ItemsCollection.FromDict(itemsDict);
+					items = Inventory.ItemsCollection.FromDict(getAsDict("items"));
 				}
 				return itemsInstance; 
 			}

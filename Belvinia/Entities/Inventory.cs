@@ -137,9 +137,7 @@ namespace Belvinia.Entities
                 {
                     if (this.itemsInstance == null)
                     {
-                        Dictionary<string, object> dict = this.getAsDict("items");
-
-                        this.itemsInstance = ItemsCollection.FromDict(dict);
+                        this.itemsInstance = ItemsCollection.FromDict(this.getAsDict("items"));
 						this.setValue("items", this.itemsInstance);
                     }
                     return this.itemsInstance;
@@ -193,8 +191,7 @@ namespace Belvinia.Entities
 					{
 						try
 						{
-							UInt32 amount = Convert.ToUInt32(pair.Value);
-							result[pair.Key] = amount;
+							result[pair.Key] = Convert.ToUInt32(pair.Value);
 						}
 						catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
 						{
