@@ -110,7 +110,7 @@ namespace Belvinia
 
 		private static string exportNullableDatetime(object o) 
 		{
-			DateTime? dt = (DateTime?)(DateTime)o;
+			DateTime? dt = (DateTime)o;
 
 			return dt != null ? exportDateTime(dt.Value) : null;
 		}
@@ -122,7 +122,7 @@ namespace Belvinia
 
 		private static object parseNullableDateTime(string s) 
 		{
-			return (DateTime?)DateTime.Parse (s);
+			return DateTime.Parse (s);
 		}
 
 		private static JSONParameters config = new JSONParameters {
