@@ -85,8 +85,7 @@ namespace Belvinia.Entities
 					{
 						return null;
 					}
-					object prop = this.dataRepresentation["properties"];
-					List<object> value = prop as List<object>;
+					List<object> value = this.dataRepresentation["properties"] as List<object>;
 
 					if (value == null)
 					{
