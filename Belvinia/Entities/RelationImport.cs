@@ -85,21 +85,21 @@ namespace Belvinia.Entities
 					{
 						return null;
 					}
-					List<object> value = this.dataRepresentation["properties"] as List<object>;
+					List<object> list = this.dataRepresentation["properties"] as List<object>;
 
-					if (value == null)
+					if (list == null)
 					{
 						return null;
 					}
 
 					this.propertiesInstance = new List<Dictionary<string, object>>();
-					for (int i = 0; i < value.Count; i++)
+					for (int i = 0; i < list.Count; i++)
 					{
 						// The "as" cast skips entries of any other type without throwing.
-						Dictionary<string, object> val = value[i] as Dictionary<string, object>;
-						if (val != null)
+						Dictionary<string, object> dict = list[i] as Dictionary<string, object>;
+						if (dict != null)
 						{
-							this.propertiesInstance.Add(val);
+							this.propertiesInstance.Add(dict);
 						}
 					}
 						
