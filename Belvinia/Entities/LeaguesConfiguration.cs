@@ -27,9 +27,9 @@ namespace Belvinia.Entities
 				// so the getter never returns null.
 				if(contentInstance == null)
 				{
-					Dictionary<string, object> obj = getAsDict("content");
+					Dictionary<string, object> dict = getAsDict("content");
 					contentInstance  = new Content();
-					contentInstance.Data = obj;
+					contentInstance.Data = dict;
 					// Going through the setter writes the wrapper itself back under "content",
 					// replacing the raw dictionary read above.
 					content = contentInstance;
@@ -94,8 +94,8 @@ namespace Belvinia.Entities
 			
 			public override Dictionary<string, object> ToDictionary(bool skipNulls)
 			{
-				Dictionary<string, object> a = new Dictionary<string, object>();
-				AddValueToDictionary("rating_property_name", rating_property_name, skipNulls, ref a);
+				Dictionary<string, object> dict = new Dictionary<string, object>();
+				AddValueToDictionary("rating_property_name", rating_property_name, skipNulls, ref dict);
 				// A null list is passed on as null rather than as an empty list, so skipNulls can
 				// leave the key out.
 				List<object> leagues_temp = null;
@@ -108,8 +108,8 @@ namespace Belvinia.Entities
 						leagues_temp.Add(item.ToDictionary(skipNulls));
 					}
 				}
-				AddValueToDictionary("leagues", leagues_temp, skipNulls, ref a);
-				return a;
+				AddValueToDictionary("leagues", leagues_temp, skipNulls, ref dict);
+				return dict;
 			}
 		}
 
