@@ -46,20 +46,20 @@ namespace Belvinia.Entities
         {
             get
             {
-                object predicatesFromType = null;
+                object storedPredicates = null;
                 if (dataRepresentation.ContainsKey("predicates"))
                 {
-                    predicatesFromType = dataRepresentation["predicates"];
+                    storedPredicates = dataRepresentation["predicates"];
                 }
 
                 // A missing key and an explicit null both return null.
-                if (predicatesFromType == null)
+                if (storedPredicates == null)
                 {
                     return null;
                 }
-                else if (predicatesFromType is string[])
+                else if (storedPredicates is string[])
                 {
-                    return predicatesFromType as string[];
+                    return storedPredicates as string[];
                 }
                 else
                 {
