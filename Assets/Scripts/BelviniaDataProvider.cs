@@ -25,8 +25,7 @@ BelviniaData, new()
     private LoginData GetBelviniaLogin(string name, string password)
     {
         var autoEmail = name.Replace(".", "_") + "@selrolor.example";
-        var loginData = new LoginData { email_address = autoEmail, password = password };
-        return loginData;
+        return new LoginData { email_address = autoEmail, password = password };
     }
 
     public override void Login(string name, string password,
@@ -343,8 +342,7 @@ BelviniaData, new()
             p.properties.TryGetValue("ladders", out ladders);
             p.properties.Remove("ladders");
             BelviniaSerializer.FromDictionary(data, p.properties);
-            Dictionary<string, LadderData> disctionnaryForLadder = AdaptLadderDataLoader(ladders);
-            (data as UserData).ladders = disctionnaryForLadder;
+            (data as UserData).ladders = AdaptLadderDataLoader(ladders);
             data.OnLoaded();
             callback(data);
         };
