@@ -428,7 +428,7 @@ BelviniaData, new()
         }
         foreach (var item in src)
         {
-            res[item.Key] = (Dictionary<string, object>)(item.Value.ToDictionary());
+            res[item.Key] = item.Value.ToDictionary();
         }
         return res;
     }
