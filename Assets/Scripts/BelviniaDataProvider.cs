@@ -145,9 +145,9 @@ BelviniaData, new()
         GetTime(
             (DateTime serverTime) =>
             {
-                PeriodicRewardService.Instance.GetDailyRewardResetTime((PeriodicRewardResetInfo drri) =>
+                PeriodicRewardService.Instance.GetDailyRewardResetTime((PeriodicRewardResetInfo resetInfo) =>
                  {
-                     callback(drri.reset_time - drri.current_time);
+                     callback(resetInfo.reset_time - resetInfo.current_time);
                  }, (ex) =>
                  {
                      Debug.LogError(ex);
@@ -164,9 +164,9 @@ BelviniaData, new()
         GetTime(
             (DateTime serverTime) =>
             {
-                PeriodicRewardService.Instance.GetHourlyRewardResetTime((PeriodicRewardResetInfo drri) =>
+                PeriodicRewardService.Instance.GetHourlyRewardResetTime((PeriodicRewardResetInfo resetInfo) =>
                 {
-                    callback(drri.reset_time);
+                    callback(resetInfo.reset_time);
                 }, (ex) =>
                 {
                     if (error != null)
@@ -558,17 +558,17 @@ BelviniaData, new()
         }, error);
     }
 
-    public void AddItem(string id, uint num, Action callback, Action<Exception> error)
+    public void AddItem(string id, uint amount, Action callback, Action<Exception> error)
     {
-        InventoryService.Instance.AddItemToMyInventory(id, num, (bool b) =>
+        InventoryService.Instance.AddItemToMyInventory(id, amount, (bool b) =>
         {
             callback();
         }, error);
     }
 
-    public void RemoveItem(string id, uint num, Action callback, Action<Exception> error)
+    public void RemoveItem(string id, uint amount, Action callback, Action<Exception> error)
     {
-        InventoryService.Instance.RemoveItemFromMyInventory(id, num, (bool b) =>
+        InventoryService.Instance.RemoveItemFromMyInventory(id, amount, (bool b) =>
         {
             callback();
         }, error);
