@@ -77,9 +77,9 @@ public class BelviniaWithFacebookManager : Singleton<BelviniaWithFacebookManager
 					// non-numeric amount, throws inside this callback.
 					rew.rank = System.Int32.Parse(message.properties["rank"].ToString());
 					var attachments = (Dictionary<string, object>)message.properties["attachments"];
-					foreach(var val in attachments)
+					foreach(var attachment in attachments)
 					{
-						rew.reward[val.Key] = uint.Parse(val.Value.ToString());
+						rew.reward[attachment.Key] = uint.Parse(attachment.Value.ToString());
 					}
 					ret.Add(rew);
 				}
@@ -93,9 +93,9 @@ public class BelviniaWithFacebookManager : Singleton<BelviniaWithFacebookManager
 					// Plain leaderboard rewards keep their amounts under "items", while league
 					// rewards use "attachments".
 					var items = (Dictionary<string, object>)message.properties["items"];
-					foreach(var val in items)
+					foreach(var item in items)
 					{
-						rew.reward[val.Key] = uint.Parse(val.Value.ToString());
+						rew.reward[item.Key] = uint.Parse(item.Value.ToString());
 					}
 					ret.Add(rew);
 				}
