@@ -27,7 +27,7 @@ public class HourlyRewardManager
                 callback(null);
         };
         Singleton<DataProviders>.Instance.belvinia.ClaimHourlyReward(
-            delegate (PeriodicReward dl)
+            delegate (PeriodicReward reward)
             {
                 onFinish();
             }, delegate (Exception e)
