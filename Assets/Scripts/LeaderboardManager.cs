@@ -359,7 +359,7 @@ public class BelviniaLeaderboardManager<DATA> where DATA : BelviniaData, new()
 					// no request is made and an error is returned.
 					if(!string.IsNullOrEmpty(relationId))
 					{
-						//Second Part : Taking Friends LeaderboardScores from Belvinia.Services.ScoresService.Instance.GetFriends
+						//Taking Friends LeaderboardScores from Belvinia.Services.ScoresService.Instance.GetFriends
 						Belvinia.Services.ScoresService.Instance.GetFriends<Profile>(l.id, relationId,
 							scores =>
 							{
