@@ -15,9 +15,9 @@ public class BelviniaLeaderboardManager<DATA> where DATA : BelviniaData, new()
 	/// </summary>
 	/// <param name="name">Leaderboard classic name</param>
 	/// <param name="ascending">If true, leaderboard will order scores in ascending order. Otherwise it is descending order.</param>
-	/// <param name="accept_worth">If true, less scored user will be added to leaderboard with his score. Otherwise will show his best score everytime.</param>
+	/// <param name="accept_worse">If true, less scored user will be added to leaderboard with his score. Otherwise will show his best score everytime.</param>
 	/// <param name="callback">Delegate which will be called when the data is got or when requset is failed</param>
-	public void CreateLeaderboard(string name, bool ascending = false, bool accept_worth = true, Action<Exception> callback = null)
+	public void CreateLeaderboard(string name, bool ascending = false, bool accept_worse = true, Action<Exception> callback = null)
 	{
 		// Success reports null to callback and only logs the service response; failure passes the
 		// service exception on.
@@ -25,7 +25,7 @@ public class BelviniaLeaderboardManager<DATA> where DATA : BelviniaData, new()
 
 		lb.name = name;
 		lb.is_order_ascending = ascending;
-		lb.is_worse_score_accepted = accept_worth;
+		lb.is_worse_score_accepted = accept_worse;
 
 		Belvinia.Services.LeaderboardsService.Instance.Create(lb,
 		(s) =>
