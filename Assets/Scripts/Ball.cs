@@ -124,18 +124,18 @@ public class Ball : BowlingActor
         mImpactName = GlobalConst.sImpactPath + name;
         if (Enum.IsDefined(typeof(BallType), name)) { mType = (BallType)Enum.Parse(typeof(BallType), name); }
 		
-		GameObject obj = Instantiate(Resources.Load(GlobalConst.sBallSoundsName)) as GameObject;
+		GameObject soundsObject = Instantiate(Resources.Load(GlobalConst.sBallSoundsName)) as GameObject;
 
 		string soundPath = GlobalConst.sBallSfxPath;
-		mBallSounds = obj.GetComponent< BallSounds >();
+		mBallSounds = soundsObject.GetComponent< BallSounds >();
 		mBallSounds.LoadSounds(
 		soundPath + GlobalConst.sBallSfxFloorPosfix,
 		soundPath + GlobalConst.sBallSfxRollPosfix, 
 		soundPath + GlobalConst.sBallSfxPinPosfix, 
 		GlobalConst.sBallGutterSound);
 		
-		obj.transform.parent = transform;
-		obj.transform.localPosition = Vector3.zero;
+		soundsObject.transform.parent = transform;
+		soundsObject.transform.localPosition = Vector3.zero;
 
         Collider col = GetComponent<Collider>();
 
@@ -224,16 +224,16 @@ public class Ball : BowlingActor
         // properties.
         ball.GetComponent<Ball>().ballProperties = item.properties;
 
-        Vector3 offset = new Vector3(transform.position.x + splitBallDistance, transform.position.y, transform.position.z);
-        Transform but = GameManager.Instance.InstantiateSynchronizedSceneObject(prefabName, offset, transform.rotation, 0, null).transform;
+        Vector3 copyPosition = new Vector3(transform.position.x + splitBallDistance, transform.position.y, transform.position.z);
+        Transform copy = GameManager.Instance.InstantiateSynchronizedSceneObject(prefabName, copyPosition, transform.rotation, 0, null).transform;
 
         transform.position = new Vector3(transform.position.x - splitBallDistance, transform.position.y, transform.position.z);
 
 
-        but.localScale = transform.localScale;
+        copy.localScale = transform.localScale;
 
 
-        splitBall = but.GetComponent<Ball>();
+        splitBall = copy.GetComponent<Ball>();
         // The copy gets this ball's friction, timing and forces and is marked thrown, so
         // FixedUpdate treats it as mid-flight. mJustThrowed stays false, so FixedThrow never adds
         // a second launch force.
@@ -255,7 +255,7 @@ public class Ball : BowlingActor
         // The copy gets its own synchronized shadow, which tracks the copy rather than this ball.
         splitBallShadow = gm.InstantiateSynchronizedSceneObject(GlobalConst.sBallPath + gm.BallShadowPrefabs[0].name, gm.BallShadowPrefabs[0].position, gm.BallShadowPrefabs[0].rotation, 0, null);
         splitBallShadow.transform.parent = transform.parent;
-        splitBallShadow.GetComponent<ShadowBall>().SetBall(but);
+        splitBallShadow.GetComponent<ShadowBall>().SetBall(copy);
         // GameManager keeps pointing at the original ball, not the copy.
         gm.mBall = transform;
     }
