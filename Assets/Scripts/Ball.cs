@@ -663,7 +663,7 @@ public class Ball : BowlingActor
 		yield return new WaitForSeconds( 0.2f );
 		
 		ParticleSystem[] pss = GetComponentsInChildren<ParticleSystem>();
-		if((bool)pss[0]) { pss[0].Clear(true);}
+		if(pss[0]) { pss[0].Clear(true);}
 		for(int i = 1; i < pss.Length; i++) {pss[i].Clear(true);}
 		
 	}
