@@ -63,61 +63,61 @@ public class ScoresHUD : MonoBehaviour
 			this.frameOpponentInfoUI.gameObject.SetActive(false);
 		}
 
-		int num = Singleton<PhotonManager>.Instance.CurrentMap.framesCount;
-		for (int i = 0; i < num; i++)
+		int framesCount = Singleton<PhotonManager>.Instance.CurrentMap.framesCount;
+		for (int i = 0; i < framesCount; i++)
 		{
-			GameObject value;
+			GameObject frameScoreObject;
 			// The last index uses the last-frame prefab. With 10 frames, indices 0–8 are regular
 			// and index 9 is the last.
-			if (i < num - 1)
+			if (i < framesCount - 1)
 			{
-				value = UnityEngine.Object.Instantiate<GameObject>(this.frameScorePrefab);
+				frameScoreObject = UnityEngine.Object.Instantiate<GameObject>(this.frameScorePrefab);
 			}
 			else
 			{
-				value = UnityEngine.Object.Instantiate<GameObject>(this.frameScoreLastPrefab);
+				frameScoreObject = UnityEngine.Object.Instantiate<GameObject>(this.frameScoreLastPrefab);
 			}
 
-			value.transform.SetParent(this.myFrames, false);
-			FrameScoreHUD component = value.GetComponent<FrameScoreHUD>();
-			component.Init(i, true);
-			this.myFrameScores.Add(component);
+			frameScoreObject.transform.SetParent(this.myFrames, false);
+			FrameScoreHUD frameScore = frameScoreObject.GetComponent<FrameScoreHUD>();
+			frameScore.Init(i, true);
+			this.myFrameScores.Add(frameScore);
 		}
 
-		for (int j = 0; j < num; j++)
+		for (int j = 0; j < framesCount; j++)
 		{
-			GameObject gameObject;
-			if (j < num - 1)
+			GameObject frameScoreObject;
+			if (j < framesCount - 1)
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.frameScorePrefab);
+				frameScoreObject = UnityEngine.Object.Instantiate<GameObject>(this.frameScorePrefab);
 			}
 			else
 			{
-				gameObject = UnityEngine.Object.Instantiate<GameObject>(this.frameScoreLastPrefab);
+				frameScoreObject = UnityEngine.Object.Instantiate<GameObject>(this.frameScoreLastPrefab);
 			}
 
-			gameObject.transform.SetParent(this.opponentFrames, false);
-			FrameScoreHUD component2 = gameObject.GetComponent<FrameScoreHUD>();
-			component2.Init(j, false);
-			this.opponentFrameScores.Add(component2);
+			frameScoreObject.transform.SetParent(this.opponentFrames, false);
+			FrameScoreHUD frameScore = frameScoreObject.GetComponent<FrameScoreHUD>();
+			frameScore.Init(j, false);
+			this.opponentFrameScores.Add(frameScore);
 		}
 
-		for (int k = 0; k < num; k++)
+		for (int k = 0; k < framesCount; k++)
 		{
-			GameObject gameObject2;
-			if (k < num - 1)
+			GameObject frameNumberObject;
+			if (k < framesCount - 1)
 			{
-				gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.frameNumberPrefab);
+				frameNumberObject = UnityEngine.Object.Instantiate<GameObject>(this.frameNumberPrefab);
 			}
 			else
 			{
-				gameObject2 = UnityEngine.Object.Instantiate<GameObject>(this.frameNumberLastPrefab);
+				frameNumberObject = UnityEngine.Object.Instantiate<GameObject>(this.frameNumberLastPrefab);
 			}
 
-			gameObject2.transform.SetParent(this.frameNumbersParent, false);
-			FrameNumberHUD component3 = gameObject2.GetComponent<FrameNumberHUD>();
-			component3.Init(k);
-			this.frameNumbers.Add(component3);
+			frameNumberObject.transform.SetParent(this.frameNumbersParent, false);
+			FrameNumberHUD frameNumber = frameNumberObject.GetComponent<FrameNumberHUD>();
+			frameNumber.Init(k);
+			this.frameNumbers.Add(frameNumber);
 		}
 
 		this.RefreshMyTotalScore();
@@ -189,21 +189,21 @@ public class ScoresHUD : MonoBehaviour
 
 	/// <summary>
 	/// Shows a window of sLastScoresToDisplay frames ending at the furthest frame either player has
-	/// reached, and hides the rest. With L = 5: num = 7 shows frames 3–7, and num = 2 shows frames
-	/// 0–4, because early frames stay visible until num passes L - 1.
+	/// reached, and hides the rest. With L = 5: furthestFrame = 7 shows frames 3–7, and furthestFrame = 2 shows frames
+	/// 0–4, because early frames stay visible until furthestFrame passes L - 1.
 	/// </summary>
 	public void HideExtraScores()
 	{
-		int num = Mathf.Max(GameManager.Instance.CurrentGame.Frame, GameManager.Instance.CurrentGame.OpponentFrame);
+		int furthestFrame = Mathf.Max(GameManager.Instance.CurrentGame.Frame, GameManager.Instance.CurrentGame.OpponentFrame);
 		for (int i = 0; i < myFrameScores.Count; i++)
 		{
-			if (i > num && i > GlobalConst.sLastScoresToDisplay - 1)
+			if (i > furthestFrame && i > GlobalConst.sLastScoresToDisplay - 1)
 			{
 				myFrameScores[i].gameObject.SetActive(false);
 				opponentFrameScores[i].gameObject.SetActive(false);
 				frameNumbers[i].gameObject.SetActive(false);
 			}
-			else if (i < num - GlobalConst.sLastScoresToDisplay + 1)
+			else if (i < furthestFrame - GlobalConst.sLastScoresToDisplay + 1)
 			{
 				myFrameScores[i].gameObject.SetActive(false);
 				opponentFrameScores[i].gameObject.SetActive(false);
