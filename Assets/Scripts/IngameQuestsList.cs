@@ -31,18 +31,18 @@ public class IngameQuestsList : MonoBehaviour
     private void Start()
     {
 	    ingameQuests = new List<IngameQuestUI>();
-	    int num = Singleton<UserDataManager>.Instance.userData.assignedQuests.Count;
+	    int questCount = Singleton<UserDataManager>.Instance.userData.assignedQuests.Count;
 	    this.initialSize = this.background.sizeDelta;
-	    for (int i = 0; i < num; i++)
+	    for (int i = 0; i < questCount; i++)
 	    {
 		    if (!Singleton<UserDataManager>.Instance.userData.assignedQuests[i].RewardClaimed)
 		    {
-			    Transform questItem = UnityEngine.Object.Instantiate<Transform>(this.questItem);
-			    questItem.SetParent(this.questList.GetComponent<RectTransform>());
+			    Transform questRow = UnityEngine.Object.Instantiate<Transform>(this.questItem);
+			    questRow.SetParent(this.questList.GetComponent<RectTransform>());
 			    // Clones keep the template's scale.
-			    questItem.localScale = this.questItem.localScale;
-			    questItem.GetComponent<IngameQuestUI>().InitData(Singleton<UserDataManager>.Instance.userData.assignedQuests[i]);
-			    ingameQuests.Add(questItem.GetComponent<IngameQuestUI>());
+			    questRow.localScale = this.questItem.localScale;
+			    questRow.GetComponent<IngameQuestUI>().InitData(Singleton<UserDataManager>.Instance.userData.assignedQuests[i]);
+			    ingameQuests.Add(questRow.GetComponent<IngameQuestUI>());
 		    }
 	    }
 	    if (ingameQuests.Count == 0)
