@@ -78,8 +78,8 @@ public class IngameQuestsList : MonoBehaviour
 			// Width is the scaled list width plus 80 (horizontalBorder), and height adds the
 			// scaled list height plus 32 (bottomBorder) to the collapsed height. A 300×200 list at
 			// scale 0.5 with collapsed height 60 gives 230×192.
-			sizeDelta.x = sizeDelta.x * this.questList.localScale.x + 80f;
-			sizeDelta.y = sizeDelta.y * this.questList.localScale.y + 32f;
+			sizeDelta.x = sizeDelta.x * this.questList.localScale.x + horizontalBorder;
+			sizeDelta.y = sizeDelta.y * this.questList.localScale.y + bottomBorder;
 			this.background.DOSizeDelta(new Vector2(sizeDelta.x, this.initialSize.y + sizeDelta.y), 0.5f, false).SetEase(Ease.InOutSine).OnComplete(delegate
 			{
 				loading = false;
