@@ -11,8 +11,8 @@ public class IAPSingleItemUI : MonoBehaviour
 	{
 		// Same truncating formula as AddItemToInventory, so the displayed number matches what is
 		// granted.
-		uint num = (uint)((double)itemProperty.amount * itemProperty.discountMultiplier);
-		amountText.text = num.ToString("N0");
+		uint amount = (uint)((double)itemProperty.amount * itemProperty.discountMultiplier);
+		amountText.text = amount.ToString("N0");
 		string id = itemProperty.itemID;
 		// currencyIcons must be ordered soft, hard, minigame. Other item IDs keep the prefab's
 		// sprite.
