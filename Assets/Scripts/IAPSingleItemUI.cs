@@ -11,7 +11,7 @@ public class IAPSingleItemUI : MonoBehaviour
 	{
 		// Same truncating formula as AddItemToInventory, so the displayed number matches what is
 		// granted.
-		uint amount = (uint)((double)itemProperty.amount * itemProperty.discountMultiplier);
+		uint amount = (uint)(itemProperty.amount * itemProperty.discountMultiplier);
 		amountText.text = amount.ToString("N0");
 		string id = itemProperty.itemID;
 		// currencyIcons must be ordered soft, hard, minigame. Other item IDs keep the prefab's
