@@ -137,17 +137,17 @@ public class IAPStoreScreen : MonoBehaviour
 	{
 		DeleteAll();
 		List<IAPProperty> itemsByType = Singleton<UserDataManager>.Instance.config.iaps.GetAllItemsByType(type);
-		List<IAPItem> list = Singleton<InAppManager>.Instance.GetProductList();
+		List<IAPItem> products = Singleton<InAppManager>.Instance.GetProductList();
 		// Products are listed in descending identifier order. A product matching several
 		// configured entries gets one element per match.
-		list = list.OrderBy((IAPItem p) => p.Identifier).Reverse().ToList();
-		for (int i = 0; i < list.Count; i++)
+		products = products.OrderBy((IAPItem p) => p.Identifier).Reverse().ToList();
+		for (int i = 0; i < products.Count; i++)
 		{
 			for (int j = 0; j < itemsByType.Count; j++)
 			{
-				if (list[i].Identifier == itemsByType[j].iapID)
+				if (products[i].Identifier == itemsByType[j].iapID)
 				{
-					AddElement(itemsByType[j], list[i]);
+					AddElement(itemsByType[j], products[i]);
 				}
 			}
 		}
