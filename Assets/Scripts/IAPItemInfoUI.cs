@@ -60,7 +60,7 @@ public class IAPItemInfoUI : MonoBehaviour
 		// Packs never show the badge. For other types, only the first item's multiplier decides
 		// it. A multiplier of 1.5 shows "+50%", with the base amount 1,000 as previous amount
 		// while the row shows 1,500.
-		if (property.type != "packs" && property.items[0].discountMultiplier > 1d)
+		if (property.type != CURRENCY_SHOP_TYPES.PACKS && property.items[0].discountMultiplier > 1d)
 		{
 			this.discount.SetActive(true);
 			this.discountText.text = string.Format("+{0}%", ((property.items[0].discountMultiplier - 1.0) * 100.0).ToString("0.##"));
