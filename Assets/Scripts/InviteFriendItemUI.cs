@@ -53,16 +53,16 @@ public class InviteFriendItemUI : MonoBehaviour
 			Debug.LogError(result.Error);
 			return;
 		}
-		object obj;
+		object value;
 		// Cancellation is checked first. Only a result carrying "request" gives the reward and
 		// records the friend.
-		if (result.ResultDictionary.TryGetValue("cancelled", out obj))
+		if (result.ResultDictionary.TryGetValue("cancelled", out value))
 		{
 			Debug.Log("Request cancelled");
 		}
 		else
 		{
-			if (result.ResultDictionary.TryGetValue("request", out obj))
+			if (result.ResultDictionary.TryGetValue("request", out value))
 			{
 				Debug.Log("Request sent");
 				RewardCenterScreen.Instance.GetReward();
