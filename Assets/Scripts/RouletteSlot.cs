@@ -9,14 +9,14 @@ public class RouletteSlot : MonoBehaviour
 
     RouletteItemConfig rewardItem;
 
-    public void Init(Color backgroundColor, float angle, float fillAmount, RouletteItemProperty ric)
+    public void Init(Color backgroundColor, float angle, float fillAmount, RouletteItemProperty reward)
     {
         background.color = backgroundColor;
         background.transform.localRotation = Quaternion.Euler(0, 0, angle);
         background.fillAmount = fillAmount;
 
-        BowlingData.ItemData itc = Singleton<UserDataManager>.Instance.config.itemsData.GetItemData(ric.itemID);
-        Sprite icon = Resources.Load<Sprite>("ShopItemIcons/" + itc.image);
+        BowlingData.ItemData itemData = Singleton<UserDataManager>.Instance.config.itemsData.GetItemData(reward.itemID);
+        Sprite icon = Resources.Load<Sprite>("ShopItemIcons/" + itemData.image);
         if (icon != null)
             itemIcon.sprite = icon;
 
@@ -24,7 +24,7 @@ public class RouletteSlot : MonoBehaviour
 
         // Puts each digit of the amount on its own line, so an amount of 25 becomes "2\n5\n" and
         // reads top to bottom.
-        foreach (char c in ric.amount.ToString())
+        foreach (char c in reward.amount.ToString())
         {
             text += c + "\n";
         }
