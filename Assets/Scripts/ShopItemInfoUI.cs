@@ -23,10 +23,10 @@ public class ShopItemInfoUI : MonoBehaviour
 
 	private BowlingData.ItemData item;
 
-	public void InitData(BowlingData.ItemData i, ShopScreen ss)
+	public void InitData(BowlingData.ItemData item, ShopScreen shopScreen)
 	{
-		item = i;
-		shopScreen = ss;
+		this.item = item;
+		this.shopScreen = shopScreen;
 
 		name.text = item.name;
 		// The name can be set up to three times. Power-ups and balls replace item.name with their
@@ -56,7 +56,7 @@ public class ShopItemInfoUI : MonoBehaviour
 			name.text = Localization.Localize(bp.displayName);
 		}
 
-		requiredLevel.text = string.Format(Localization.Localize("SHOP_LEVEL_REQ"), i.requiredLevel.ToString());
+		requiredLevel.text = string.Format(Localization.Localize("SHOP_LEVEL_REQ"), item.requiredLevel.ToString());
 
 		UpdateData();
 	}
