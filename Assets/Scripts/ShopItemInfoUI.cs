@@ -63,10 +63,10 @@ public class ShopItemInfoUI : MonoBehaviour
 
 	public void AddPriceItem(Price price)
 	{
-		PriceItemUI component = UnityEngine.Object.Instantiate<GameObject>(pricePrefab).GetComponent<PriceItemUI>();
-		component.transform.SetParent(priceContainer.transform);
+		PriceItemUI priceItem = UnityEngine.Object.Instantiate<GameObject>(pricePrefab).GetComponent<PriceItemUI>();
+		priceItem.transform.SetParent(priceContainer.transform);
 
-		component.InitData(item, price, shopScreen);
+		priceItem.InitData(item, price, shopScreen);
 	}
 
 	public void UpdateData()
