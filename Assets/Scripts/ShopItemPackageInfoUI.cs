@@ -48,11 +48,11 @@ public class ShopItemPackageInfoUI : MonoBehaviour
 		// properties is indexed in step with addedValues, so it needs at least as many entries.
 		for (int i = 0; i < ip.addedValues.Count; i++)
 		{
-			Transform transform = UnityEngine.Object.Instantiate<Transform>(itemPackageSingleItem);
+			Transform itemRow = UnityEngine.Object.Instantiate<Transform>(itemPackageSingleItem);
 			// SetParent keeps world scale here, which is why the scale is reset to one.
-			transform.SetParent(itemPackageItems);
-			transform.localScale = Vector3.one;
-			spawnedObjects.Add(transform.GetComponent<ShopItemPackageSingleUI>());
+			itemRow.SetParent(itemPackageItems);
+			itemRow.localScale = Vector3.one;
+			spawnedObjects.Add(itemRow.GetComponent<ShopItemPackageSingleUI>());
 			spawnedObjects[i].InitData(ip.addedValues[i], ip.properties[i], ip.discountMultiplier);
 		}
 
