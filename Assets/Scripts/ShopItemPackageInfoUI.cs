@@ -30,47 +30,47 @@ public class ShopItemPackageInfoUI : MonoBehaviour
 
 	private ItemPackageData itemPackage;
 
-	public void InitData(ItemPackageData ip, ShopScreen ss)
+	public void InitData(ItemPackageData itemPackage, ShopScreen shopScreen)
 	{
-		itemPackage = ip;
-		shopScreen = ss;
+		this.itemPackage = itemPackage;
+		this.shopScreen = shopScreen;
 		// An empty name falls back to a fixed label that is not localized.
-		if (string.IsNullOrEmpty(ip.packageName))
+		if (string.IsNullOrEmpty(itemPackage.packageName))
 		{
 			name.text = "Powerup Pack";
 		}
 		else
 		{
-			name.text = Localization.Localize(ip.packageName);
+			name.text = Localization.Localize(itemPackage.packageName);
 		}
 
 		List<ShopItemPackageSingleUI> spawnedObjects = new List<ShopItemPackageSingleUI>();
 		// properties is indexed in step with addedValues, so it needs at least as many entries.
-		for (int i = 0; i < ip.addedValues.Count; i++)
+		for (int i = 0; i < itemPackage.addedValues.Count; i++)
 		{
 			Transform itemRow = UnityEngine.Object.Instantiate<Transform>(itemPackageSingleItem);
 			// SetParent keeps world scale here, which is why the scale is reset to one.
 			itemRow.SetParent(itemPackageItems);
 			itemRow.localScale = Vector3.one;
 			spawnedObjects.Add(itemRow.GetComponent<ShopItemPackageSingleUI>());
-			spawnedObjects[i].InitData(ip.addedValues[i], ip.properties[i], ip.discountMultiplier);
+			spawnedObjects[i].InitData(itemPackage.addedValues[i], itemPackage.properties[i], itemPackage.discountMultiplier);
 		}
 
 		// Only the first price is used; the loop exits after one entry.
-		foreach (Price price in ip.prices)
+		foreach (Price price in itemPackage.prices)
 		{
-			priceUI.InitPackageData(ip, price, ss);
+			priceUI.InitPackageData(itemPackage, price, shopScreen);
 			break;
 		}
 
 		// The discount badge appears only for single-item packages with a multiplier above 1. A
 		// multiplier of 1.25 shows "+25%", and previousAmount shows the unboosted quantity.
-		if (ip.addedValues.Count == 1 && ip.discountMultiplier > 1)
+		if (itemPackage.addedValues.Count == 1 && itemPackage.discountMultiplier > 1)
 		{
 			discount.SetActive(true);
-			discountText.text = string.Format("+{0}%", ((ip.discountMultiplier - 1) * 100f).ToString("0.##"));
+			discountText.text = string.Format("+{0}%", ((itemPackage.discountMultiplier - 1) * 100f).ToString("0.##"));
 			previousAmount.gameObject.SetActive(true);
-			previousAmount.text = ip.addedValues[0].quantity.ToString("N0");
+			previousAmount.text = itemPackage.addedValues[0].quantity.ToString("N0");
 			this.discountedPurchase = true;
 
 			Text amountText = spawnedObjects[0].amountText;
