@@ -11,8 +11,8 @@ public class ShopItemPackageSingleUI : MonoBehaviour
 	{
 		// Scales the quantity by the multiplier and truncates it with the uint cast: 100 × 1.25
 		// gives 125, and 10 × 1.15 gives 11.
-		uint t = (uint)((addedValue.quantity * discountMultiplier) / 1);
-		this.amountText.text = t.ToString("N0");
+		uint amount = (uint)((addedValue.quantity * discountMultiplier) / 1);
+		this.amountText.text = amount.ToString("N0");
 		Sprite resource = Resources.Load<Sprite>("ShopItemIcons/" + property.image);
 
 		if (resource != null)
