@@ -31,7 +31,7 @@ public class ShopItemInfoUI : MonoBehaviour
 		name.text = item.name;
 		// The name can be set up to three times. Power-ups and balls replace item.name with their
 		// localized displayName.
-		if (item.itemType == "powerUp")
+		if (item.itemType == BowlingInventoryData.POWER_UP)
 		{
 			name.text = Localization.Localize(item.properties.displayName);
 		}
