@@ -148,8 +148,8 @@ namespace Belvinia.Services
 		{
 			Backend.Answer(() =>
 			{
-				object account = Backend.Account()["id"];
-				return Backend.profiles.Where(p => Equals(p["account_id"], account)).Select(Backend.As<TProfile>).ToArray();
+				object accountId = Backend.Account()["id"];
+				return Backend.profiles.Where(p => Equals(p["account_id"], accountId)).Select(Backend.As<TProfile>).ToArray();
 			}, callback, error);
 		}
 
@@ -168,7 +168,7 @@ namespace Belvinia.Services
 		{
 			Backend.Answer(() =>
 			{
-				object account = Backend.Account()["id"];
+				object accountId = Backend.Account()["id"];
 				Record sent = Backend.Wire(profile);
 				string template = sent.GetValueOrDefault("profile_template") as string;
 				Record properties = template != null && Backend.templates.ContainsKey(template) ? Backend.Wire(Backend.templates[template]) : new Record();
@@ -176,7 +176,7 @@ namespace Belvinia.Services
 				{
 					properties[property.Key] = property.Value;
 				}
-				string id = Backend.AddProfile((string)account, sent.GetValueOrDefault("name") as string, properties);
+				string id = Backend.AddProfile((string)accountId, sent.GetValueOrDefault("name") as string, properties);
 				return Backend.As<TProfile>(Backend.Find(Backend.profiles, id, "Profile"));
 			}, callback, error);
 		}

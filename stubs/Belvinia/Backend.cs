@@ -154,9 +154,9 @@ namespace Belvinia.Services
 		// The id of the profile the client plays: its current profile, else its account's first.
 		internal static string Me()
 		{
-			object account = Account()["id"];
+			object accountId = Account()["id"];
 			string current = currentProfile != null ? currentProfile.id : null;
-			Record me = profiles.FirstOrDefault(p => Equals(p["account_id"], account) && (current == null || Equals(p["id"], current)));
+			Record me = profiles.FirstOrDefault(p => Equals(p["account_id"], accountId) && (current == null || Equals(p["id"], current)));
 			if (me == null)
 			{
 				throw new UndefinedObjectException("Profile not found", "The account has no profile");
