@@ -9,7 +9,7 @@ using Facebook.Unity;
 using Xunit;
 using static Belvinia.Entities.Inventory;
 
-public class BackendJobTests : BackendTest
+public class BackendServiceTests : BackendTest
 {
 	[Fact]
 	public void SignIn_DeviceAccount_FacebookLinks_Logouts()
