@@ -84,7 +84,7 @@ namespace Belvinia.Entities
 		[Serializable]
 		public class Content : DictionaryBasedEntity
 		{
-			List<AddedValue> i;
+			List<AddedValue> itemsInstance;
 			List<Price> prices;
 
 			public List<AddedValue> items
@@ -93,15 +93,15 @@ namespace Belvinia.Entities
 				{
 					// The list is converted once and cached; a setter call replaces both the cache
 					// and the stored value.
-					if(i == null)
+					if(itemsInstance == null)
 					{
-						i = convertToList<AddedValue>("items");
+						itemsInstance = convertToList<AddedValue>("items");
 					}
-					return i;
+					return itemsInstance;
 				}
 				set
 				{
-					i = value;
+					itemsInstance = value;
 					setValue("items", value);
 				}
 			}
